@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Windows.Interop;
-using Rentarel.ZALDAZO.OutlookAddin.com.rentarelinc.devel;
 
 using Newtonsoft.Json;
 

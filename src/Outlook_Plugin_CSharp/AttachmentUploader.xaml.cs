@@ -10,7 +10,6 @@ using System.Threading;
 using System.Collections.ObjectModel;
 using Microsoft.Office.Tools.Outlook;
 using System.Windows.Threading;
-using Xceed.Wpf.Toolkit.Primitives;
 
 namespace Rentarel.ZALDAZO.OutlookAddin
 {

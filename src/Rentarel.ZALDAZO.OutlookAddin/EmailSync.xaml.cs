@@ -1,4 +1,3 @@
-using Rentarel.ZALDAZO.OutlookAddin.RDO_Classes;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

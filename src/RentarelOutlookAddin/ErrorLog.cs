@@ -77,4 +77,77 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
     }
+
+    public class LogFileEntry
+    {
+        private DateTime _Date;
+        public DateTime Date
+        {
+            get
+            {
+                return _Date;
+            }
+            set
+            {
+                _Date = value;
+            }
+        }
+
+        private string _ExceptionName;
+        public string ExceptionName
+        {
+            get
+            {
+                return _ExceptionName;
+            }
+            set
+            {
+                _ExceptionName = value;
+            }
+        }
+
+        private string _ExceptionMessage;
+        public string ExceptionMessage
+        {
+            get
+            {
+                return _ExceptionMessage;
+            }
+            set
+            {
+                _ExceptionMessage = value;
+            }
+        }
+
+        private string _StackTrace;
+        public string StackTrace
+        {
+            get
+            {
+                return _StackTrace;
+            }
+            set
+            {
+                _StackTrace = value;
+            }
+        }
+
+        private string _CustomMessage;
+        public string CustomMessage
+        {
+            get
+            {
+                return _CustomMessage;
+            }
+            set
+            {
+                _CustomMessage = value;
+            }
+        }
+
+        public void WriteToLogFile()
+        {
+            LogFile.WriteToLogFile(this);
+        }
+    }
 }

@@ -6,9 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Office = Microsoft.Office.Core;
-using Rentarel.ZALDAZO.ZaldazoWebService;
 using Rentarel.ZALDAZO.OutlookAddin;
-using Microsoft.Office.Tools.Common;
 using Microsoft.Office.Interop.Outlook;
 
 namespace Rentarel.ZALDAZO.OutlookAddin
@@ -107,5 +105,62 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
             return matchlistid;
         }
+    }
+
+    public partial class ThisAddIn
+    {
+        /// <summary>
+        /// The dispatcher of the thread that started the add-in (Outlook's UI thread)
+        /// </summary>
+        public System.Windows.Threading.Dispatcher Dispatcher { get; private set; }
+
+        /// <summary>
+        /// Set while a full e-mail sync (FullSync, setup) is running
+        /// </summary>
+        public bool SyncInProcess { get; set; }
+
+        /// <summary>
+        /// Set while a full calendar sync (FullSync, setup) is running
+        /// </summary>
+        public bool CalendarSyncInProcess { get; set; }
+
+        /// <summary>
+        /// The MAPI session of Outlook, handed to Redemption sessions
+        /// </summary>
+        public object MAPIObject
+        {
+            get
+            {
+                return Application.Session.MAPIOBJECT;
+            }
+        }
+
+        private void ThisAddIn_Startup(object sender, System.EventArgs e)
+        {
+            Dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+        }
+
+        private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
+        {
+        }
+
+        protected override Office.IRibbonExtensibility CreateRibbonExtensibilityObject()
+        {
+            return new Ribbon();
+        }
+
+        #region VSTO generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InternalStartup()
+        {
+            this.Startup += new System.EventHandler(ThisAddIn_Startup);
+            this.Shutdown += new System.EventHandler(ThisAddIn_Shutdown);
+        }
+
+        #endregion
     }
 }

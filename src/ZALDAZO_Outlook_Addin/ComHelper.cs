@@ -58,5 +58,12 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 if (typeInfo != null) Marshal.ReleaseComObject(typeInfo);
             }
 		}
+
+        [ComImport, Guid("00020400-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+        private interface IDispatch
+        {
+            int GetTypeInfoCount(out int count);
+            void GetTypeInfo(int iTInfo, int lcid, out ITypeInfo typeInfo);
+        }
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Office.Tools.Common;
 using Microsoft.Office.Tools.Outlook;
 using Microsoft.Office.Interop.Outlook;
 using System.Runtime.InteropServices;

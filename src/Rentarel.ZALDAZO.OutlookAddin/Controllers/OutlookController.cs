@@ -164,7 +164,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                 CURAschedItemDetails.Recipients.Add(rep);
                             }
                         }
-                        if (CURAschedItemDetails.Recipients.Count == 0 || !CURAschedItemDetails.Recipients.Any(att => att.EmailAddress.ToLower() == sa.ZaldazoPrimaryScheduleEmail.ToLower()))
+                        if (CURAschedItemDetails.Recipients.Count == 0 || !CURAschedItemDetails.Recipients.Any(att => att.EmailAddress.ToLower() == sa.ZaldazoUsername.ToLower()))
                         {
                             ZALDAZOScheduleRecipient rep = new ZALDAZOScheduleRecipient();
                             rep.EmailAddress = sa.ZaldazoUsername.Trim();
@@ -357,7 +357,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                 }
                             }
 
-                            if (CURAschedItemDetails.Recipients.Count == 0 || !CURAschedItemDetails.Recipients.Any(att => att.EmailAddress.ToLower() == sa.ZaldazoPrimaryScheduleEmail.ToLower()))
+                            if (CURAschedItemDetails.Recipients.Count == 0 || !CURAschedItemDetails.Recipients.Any(att => att.EmailAddress.ToLower() == sa.ZaldazoUsername.ToLower()))
                             {
                                 ZALDAZOScheduleRecipient rep = new ZALDAZOScheduleRecipient();
                                 rep.EmailAddress = sa.ZaldazoUsername.Trim();

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using System.Windows.Forms;
 using Redemption;
 using System.Threading.Tasks;
-using Rentarel.ZALDAZO.Utilities;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Office.Tools.Outlook;
@@ -109,7 +108,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             if (items.Count > 0)
             {
                 // Categorize the emails appropriately (asychronously)
-                await Task.Run(() => RDOCategorizeEmailSetAsync(items, startIndex, endIndex));
+                await Task.Run(() => RDOCategorizeAndSyncEmailSet(items, startIndex, endIndex));
             }
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Rentarel.ZALDAZO.OutlookAddin
@@ -69,6 +70,100 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             set
             {
                 _Embedded = value;
+            }
+        }
+    }
+
+    public class ZALDAZOMailItem
+    {
+        private int _MailItemID;
+        public int MailItemID
+        {
+            get
+            {
+                return _MailItemID;
+            }
+            set
+            {
+                _MailItemID = value;
+            }
+        }
+
+        private string _Subject;
+        public string Subject
+        {
+            get
+            {
+                return _Subject;
+            }
+            set
+            {
+                _Subject = value;
+            }
+        }
+
+        private string _Body;
+        public string Body
+        {
+            get
+            {
+                return _Body;
+            }
+            set
+            {
+                _Body = value;
+            }
+        }
+
+        private string _MailTo;
+        public string MailTo
+        {
+            get
+            {
+                return _MailTo;
+            }
+            set
+            {
+                _MailTo = value;
+            }
+        }
+
+        private string _CC;
+        public string CC
+        {
+            get
+            {
+                return _CC;
+            }
+            set
+            {
+                _CC = value;
+            }
+        }
+
+        private DateTime _ReceivedSentOn;
+        public DateTime ReceivedSentOn
+        {
+            get
+            {
+                return _ReceivedSentOn;
+            }
+            set
+            {
+                _ReceivedSentOn = value;
+            }
+        }
+
+        private List<ZALDAZOMailAttachment> _Attachments;
+        public List<ZALDAZOMailAttachment> Attachments
+        {
+            get
+            {
+                return _Attachments;
+            }
+            set
+            {
+                _Attachments = value;
             }
         }
     }

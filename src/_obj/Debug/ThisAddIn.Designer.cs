@@ -5,6 +5,44 @@ namespace Rentarel.ZALDAZO.OutlookAddin
     using System;
     
     
+    /// <summary>
+    /// The add-in part that the VSTO designer generates: created by the VSTO loader with its factory and host.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "11.0.0.0")]
+    public sealed partial class ThisAddIn : Microsoft.Office.Tools.Outlook.OutlookAddInBase
+    {
+        
+        internal Microsoft.Office.Interop.Outlook.Application Application;
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public ThisAddIn(global::Microsoft.Office.Tools.Outlook.Factory factory, global::System.IServiceProvider serviceProvider) : 
+                base(factory, serviceProvider, "AddIn", "ThisAddIn")
+        {
+            Globals.Factory = factory;
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        protected override void Initialize()
+        {
+            base.Initialize();
+            this.Application = this.GetHostItem<Microsoft.Office.Interop.Outlook.Application>(typeof(Microsoft.Office.Interop.Outlook.Application), "Application");
+            Globals.ThisAddIn = this;
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        protected override void FinishInitialization()
+        {
+            this.InternalStartup();
+            this.OnStartup();
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        internal System.Collections.Generic.IList<object> GetFormRegions()
+        {
+            return new System.Collections.Generic.List<object>();
+        }
+    }
+    
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "11.0.0.0")]
     internal sealed partial class Globals
@@ -13,6 +51,14 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         private Globals()
         {
         }
+        
+        private static ThisAddIn _ThisAddIn;
+        
+        private static Microsoft.Office.Tools.Outlook.Factory _factory;
+        
+        private static ThisRibbonCollection _ThisRibbonCollection;
+        
+        private static ThisFormRegionCollection _ThisFormRegionCollection;
         
         /// <summary>
         ///    Gets the add-in.
@@ -86,6 +132,36 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 }
                 return _ThisFormRegionCollection;
             }
+        }
+    }
+    
+    /// <summary>
+    /// The ribbons made with the ribbon designer (this add-in has none: its ribbon is Ribbon.xml).
+    /// </summary>
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "11.0.0.0")]
+    internal sealed partial class ThisRibbonCollection
+    {
+        
+        internal ThisRibbonCollection(global::Microsoft.Office.Tools.Ribbon.RibbonFactory factory)
+        {
+            this.Factory = factory;
+        }
+        
+        internal global::Microsoft.Office.Tools.Ribbon.RibbonFactory Factory { get; private set; }
+    }
+    
+    /// <summary>
+    /// The add-in's form regions.
+    /// </summary>
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "11.0.0.0")]
+    internal sealed partial class ThisFormRegionCollection : System.Collections.ObjectModel.ReadOnlyCollection<object>
+    {
+        
+        internal ThisFormRegionCollection(System.Collections.Generic.IList<object> list) : 
+                base(list)
+        {
         }
     }
 }

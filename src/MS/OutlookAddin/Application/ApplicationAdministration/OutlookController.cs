@@ -33,168 +33,18 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         public static async void CategorizeEmailSetAsync(Microsoft.Office.Interop.Outlook.Items items, int startIndex, int endIndex)
         {
-            Task.Factory.StartNew(() => { CategorizeEmailSet(items, startIndex, endIndex); });
-        }
-
-        public static async void CategorizeAndSyncNewEmailsAsync()
-        {
-            Task.Factory.StartNew(() => { CategorizeAndSyncNewEmails(); });
-        }
-
-        public static async Task<string> ParseAttachmentAsync(Outlook.Attachment attachment, int attachToJobOrderID, int attachToHotListID)
-        {
-            var parse = Task.Factory.StartNew<string>(() =>
-            {
-                return ParseAttachment(attachment, attachToJobOrderID, attachToHotListID);
-            });
-
-            return await parse;
-        }
-
-
-        public static async Task<string> SyncEmailAsync(Microsoft.Office.Interop.Outlook.MailItem mail, bool syncAttachments)
-        {
-            var task = Task.Factory.StartNew<string>(() => { return SyncEmail(mail, syncAttachments); });
-            return await task;
-        }
-
-        public static async Task<string> SyncEmailAsync(Microsoft.Office.Interop.Outlook.MailItem mail, bool syncAttachments, List<int> addToCandidateIDs, List<int> addToContactIDs)
-        {
-            var task = Task.Factory.StartNew<string>(() => { return SyncEmail(mail, syncAttachments, addToCandidateIDs, addToContactIDs); });
-            return await task;
-        }
-
-        public static async Task<string[][]> GetZaldazoJobOrderMatchListsAsync(string joborderid)
-        {
-            var task = Task.Factory.StartNew<string[][]>(() => { return GetZaldazoJobOrderMatchLists(joborderid); });
-            return await task;
-        }
-
-        public static async Task<string[][]> GetZaldazoJobOrdersAsync(string searchString)
-        {
-            var task = Task.Factory.StartNew<string[][]>(() => { return GetZaldazoJobOrders(searchString); });
-            return await task;
-        }
-
-        public static async Task<string[][]> GetZaldazoHotListsAsync(string searchString)
-        {
-            var task = Task.Factory.StartNew<string[][]>(() => { return GetZaldazoHotLists(searchString); });
-            return await task;
-        }
-
-        public static async Task<string[][]> GetZaldazoClientContactsAsync(string searchString)
-        {
-            var task = Task.Factory.StartNew<string[][]>(() => { return GetZaldazoClientContacts(searchString); });
-            return await task;
-        }
-
-        public static async Task<string[][]> GetZaldazoClientContactListAsync(string clientid)
-        {
-            var task = Task.Factory.StartNew<string[][]>(() => { return GetZaldazoClientContactList(clientid); });
-            return await task;
-        }
-
-        public static async Task<string[][]> GetZaldazoCandidatesAsync(string searchString)
-        {
-            var task = Task.Factory.StartNew<string[][]>(() => { return GetZaldazoCandidates(searchString); });
-            return await task;
-        }
-
-        public static async Task<string[][]> GetZaldazoClientsAsync(string searchString)
-        {
-            var task = Task.Factory.StartNew<string[][]>(() => { return GetZaldazoClients(searchString); });
-            return await task;
-        }
-
-        public static async Task<int> CreateNewJobOrderMatchListAsync(int joborderid)
-        {
-            var task = Task.Factory.StartNew<int>(() => { return CreateNewJobOrderMatchList(joborderid); });
-            return await task;
-        }
-
-        public static async Task<string> UploadAttachmentToCandidateAsync(Microsoft.Office.Interop.Outlook.Attachment attachment, int documenttypeid, string candidateid)
-        {
-            var task = Task.Factory.StartNew<string>(() => { return UploadAttachmentToCandidate(attachment, documenttypeid, candidateid); });
-            return await task;
-        }
-
-        public static async Task<string> UploadAttachmentToContactAsync(Microsoft.Office.Interop.Outlook.Attachment attachment, int documenttypeid, string contactid)
-        {
-            var task = Task.Factory.StartNew<string>(() => { return UploadAttachmentToContact(attachment, documenttypeid, contactid); });
-            return await task;
-        }
-
-        public static async Task<string> UploadAttachmentToJobOrderAsync(Microsoft.Office.Interop.Outlook.Attachment attachment, int documenttypeid, string jobid)
-        {
-            var task = Task.Factory.StartNew<string>(() => { return UploadAttachmentToJobOrder(attachment, documenttypeid, jobid); });
-            return await task;
+            Task.Factory.StartNew(() => { CategorizeAndSyncEmailSet(items, startIndex, endIndex); });
         }
 
 
 
-        public static async Task GetSentEmailsFromZALDAZOAsync()
-        {
-            var task = Task.Factory.StartNew(() => { GetSentEmailsFromZALDAZO(); });
-            await task;
-        }
 
         #region RDO Object Methods
 
 
-        public static async void RDOCategorizeEmailAsync(Redemption.RDOMail mail)
-        {
-            Task.Factory.StartNew(() => { RDOCategorizeEmail(mail); });
-        }
-
-        public static async void RDOCategorizeEmailSetAsync(Redemption.RDOItems items, int startIndex, int endIndex)
-        {
-            Task.Factory.StartNew(() => { RDOCategorizeEmailSet(items, startIndex, endIndex); });
-        }
-
-        public static async void RDOCategorizeAndSyncNewEmailsAsync()
-        {
-            Task.Factory.StartNew(() => { RDOCategorizeAndSyncNewEmails(); });
-        }
-
-        public static async Task<string> RDOParseAttachmentAsync(Redemption.RDOAttachment attachment, int attachToJobOrderID, int attachToHotListID, int attachToJobOrderMatchListID, int marketingSourceID)
-        {
-            var parse = Task.Factory.StartNew<string>(() =>
-            {
-                return RDOParseAttachment(attachment, attachToJobOrderID, attachToHotListID, attachToJobOrderMatchListID, marketingSourceID);
-            });
-
-            return await parse;
-        }
-
-        public static async Task<string> RDOParseAttachmentJobAsync(Redemption.RDOAttachment attachment, string csvContactList, int clientID, int employmentTypeID)
-        {
-            var parse = Task.Factory.StartNew<string>(() =>
-            {
-                return RDOParseAttachmentJob(attachment, csvContactList, clientID, employmentTypeID);
-            });
-
-            return await parse;
-        }
-
-        public static async Task<string> ParseTextContactAsync(string text, int clientiD)
-        {
-            var parse = Task.Factory.StartNew<string>(() =>
-            {
-                return ParseTextContact(text, clientiD);
-            });
-
-            return await parse;
-        }
-
-        public static async Task<string> RDOSyncEmailAsync(Redemption.RDOMail mail, bool syncAttachments)
-        {
-            var task = Task.Factory.StartNew<string>(() => { return RDOSyncEmail(mail, syncAttachments); });
-            return await task;
-        }
-
         public static async Task<string> RDOSyncEmailAsync(Redemption.RDOMail mail, bool syncAttachments, List<int> addToCandidateIDs, List<int> addToContactIDs)
         {
-            var task = Task.Factory.StartNew<string>(() => { return RDOSyncEmail(mail, syncAttachments, addToCandidateIDs, addToContactIDs); });
+            var task = Task.Factory.StartNew<string>(() => { return RDOSyncEmail(mail, syncAttachments, addToCandidateIDs.ToArray(), addToContactIDs.ToArray()); });
             return await task;
         }
 
@@ -226,12 +76,6 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         {
             var task = Task.Factory.StartNew<string>(() => { return RDOGetEmailsFromZALDAZOToSendViaOutlook(); });
             return await task;
-        }
-
-        public static async Task RDOCategorizeSentEmailsAsync()
-        {
-            var task = Task.Factory.StartNew(() => { RDOCategorizeSentEmails(); });
-            await task;
         }
 
         #endregion RDO Object Methods
