@@ -135,13 +135,101 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
+        /// <summary>
+        /// How often the background sync runs (milliseconds)
+        /// </summary>
+        private const int AUTO_SYNC_INTERVAL = 300000;
+
+        private System.Threading.Timer autoSyncTimer;
+        private Task autoSyncPass;
+
         private void ThisAddIn_Startup(object sender, System.EventArgs e)
         {
             Dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+
+            MSOServiceAccess sa = new MSOServiceAccess();
+            if (!sa.SetupCompleted)
+            {
+                // Carry the settings of the old settings item over
+                sa.GetSettingsFromStorageItem();
+            }
+            if (sa.SetupCompleted)
+            {
+                // Store the folder list the e-mail auto-sync works on
+                sa.UpdateOutlookFolders();
+            }
+            sa.Close();
+
+            autoSyncPass = Task.Run(() => AutoSync());
+            autoSyncTimer = new System.Threading.Timer(AutoSyncTimer_Tick, null, AUTO_SYNC_INTERVAL, AUTO_SYNC_INTERVAL);
         }
 
         private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
         {
+            lock (autoSyncTimer)
+            {
+                autoSyncTimer.Dispose();
+            }
+            autoSyncPass.Wait();
+        }
+
+        private void AutoSyncTimer_Tick(object state)
+        {
+            lock (autoSyncTimer)
+            {
+                if (autoSyncPass.IsCompleted)
+                {
+                    autoSyncPass = Task.Run(() => AutoSync());
+                }
+            }
+        }
+
+        /// <summary>
+        /// One pass of the background jobs that the settings enable
+        /// </summary>
+        private void AutoSync()
+        {
+            MSOServiceAccess sa = new MSOServiceAccess();
+            try
+            {
+                if (sa.SetupCompleted)
+                {
+                    if (!sa.DisableOutboundAutoSync && !SyncInProcess)
+                    {
+                        OutlookController.RDOCategorizeAndSyncNewEmailsAsync();
+                        OutlookController.RDOCategorizeSentEmailsAsync().Wait();
+                    }
+                    if (!sa.DisableInboundAutosync)
+                    {
+                        OutlookController.GetSentEmailsFromZALDAZOAsync().Wait();
+                        OutlookController.RDOGetEmailsFromZALDAZOToSendViaOutlookAsync().Wait();
+                    }
+                    if (!sa.DisableCalendarAutosync && !CalendarSyncInProcess)
+                    {
+                        DateTime passTime = DateTime.Now;
+                        OutlookController.RDOGetAppointmentsFromZALDAZOToSendViaOutlook();
+                        OutlookController.RDOGetAppointmentsFromZALDAZO(sa.CalendarLastSyncDate);
+                        OutlookController.RDOSyncNewAppointments();
+                        OutlookController.RDOSyncUpdatedAppointments(sa.CalendarLastSyncDate);
+                        sa.CalendarLastSyncDate = passTime;
+                        sa.SaveChanges();
+                    }
+                }
+            }
+            catch (System.Exception ex)
+            {
+                LogFileEntry lfe = new LogFileEntry();
+                lfe.Date = DateTime.Now;
+                lfe.ExceptionName = ex.GetType().Name;
+                lfe.ExceptionMessage = ex.Message;
+                lfe.StackTrace = ex.StackTrace;
+                lfe.CustomMessage = "Caused during ThisAddIn AutoSync";
+                LogFile.WriteToLogFile(lfe);
+            }
+            finally
+            {
+                sa.Close();
+            }
         }
 
         protected override Office.IRibbonExtensibility CreateRibbonExtensibilityObject()

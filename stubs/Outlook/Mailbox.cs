@@ -19,6 +19,14 @@ namespace OutlookStandIn
     [ComImport, Guid("5B0C6F4E-2A7D-4E61-9C3B-8D1E7A2F4C10")]
     public class ComObject { }
 
+    /// <summary>The one class that derives from ComObject directly (so Mono prints its "cant resolve internal
+    /// call to ComObject::.ctor" notice once); every stand-in class derives from it.</summary>
+    public class StandInObject : ComObject
+    {
+        static StandInObject() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
+        protected StandInObject() { }
+    }
+
     /// <summary>Outlook's and Redemption's errors are COMExceptions with MAPI codes.</summary>
     public static class MapiError
     {
@@ -197,13 +205,13 @@ namespace OutlookStandIn
         public List<MailFolder> AllFolders() { lock (Sync) return folderIndex.Values.ToList(); }
         public List<MailItemData> AllItems() { lock (Sync) return itemIndex.Values.ToList(); }
 
-        public MailFolder Inbox => GetDefaultFolder(6);
-        public MailFolder SentItems => GetDefaultFolder(5);
-        public MailFolder DeletedItems => GetDefaultFolder(3);
-        public MailFolder Calendar => GetDefaultFolder(9);
+        [JsonIgnore] public MailFolder Inbox => GetDefaultFolder(6);
+        [JsonIgnore] public MailFolder SentItems => GetDefaultFolder(5);
+        [JsonIgnore] public MailFolder DeletedItems => GetDefaultFolder(3);
+        [JsonIgnore] public MailFolder Calendar => GetDefaultFolder(9);
 
         /// <summary>The owner's address entry (also the ReceivedByEntryID of received mail).</summary>
-        public AddressData Owner => new AddressData { Name = OwnerName, Address = OwnerAddress, AddressType = "SMTP" };
+        [JsonIgnore] public AddressData Owner => new AddressData { Name = OwnerName, Address = OwnerAddress, AddressType = "SMTP" };
 
         /// <summary>Puts a received mail into a folder (the Inbox by default) and saves it.</summary>
         public MailItemData AddReceivedMail(string fromAddress, string subject, string body = null, string fromName = null,
@@ -315,7 +323,7 @@ namespace OutlookStandIn
     }
 
     /// <summary>DASL property names: http://schemas.microsoft.com/mapi/proptag/0xIIIITTTT and
-    /// http://schemas.microsoft.com/mapi/string/{GUID}/Name[/0xTTTT]; PS_PUBLIC_STRINGS names are user properties.</summary>
+    /// http://schemas.microsoft.com/mapi/string/{GUID}/Name[/0x0000TTTT]; PS_PUBLIC_STRINGS names are user properties.</summary>
     public static class Dasl
     {
         public const string ProptagPrefix = "http://schemas.microsoft.com/mapi/proptag/";
@@ -348,7 +356,7 @@ namespace OutlookStandIn
             type = 0;
             if (!name.StartsWith(PublicStrings, StringComparison.OrdinalIgnoreCase)) return null;
             string n = name.Substring(PublicStrings.Length);
-            var m = Regex.Match(n, "/0x([0-9A-Fa-f]{4})$");
+            var m = Regex.Match(n, "/0x(?:[0-9A-Fa-f]{4})?([0-9A-Fa-f]{4})$");
             if (m.Success)
             {
                 n = n.Substring(0, m.Index);
@@ -603,7 +611,7 @@ namespace OutlookStandIn
 
         /// <summary>The items (the visible ones, or the hidden folder-associated ones), a snapshot.</summary>
         public List<MailItemData> GetItems(bool hidden = false) { lock (Sync) return (hidden ? HiddenItems : Items).ToList(); }
-        public int ItemCount { get { lock (Sync) return Items.Count; } }
+        [JsonIgnore] public int ItemCount { get { lock (Sync) return Items.Count; } }
         public MailItemData ItemAt(int index1)
         {
             lock (Sync)

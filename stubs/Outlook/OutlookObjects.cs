@@ -1,7 +1,7 @@
 // Stand-in for Microsoft's Outlook object model: the classes behind the Outlook interfaces, each a thin view
 // of the shared Mailbox model, written for running the Rentarel ZALDAZO add-in here; not the real library.
-// Every class derives from ComObject and registers a creation callback in its own static constructor, so
-// Marshal.ReleaseComObject accepts its objects as it accepts Outlook's.
+// Every class derives from StandInObject (a ComObject) and registers a creation callback in its own static
+// constructor, so Marshal.ReleaseComObject accepts its objects as it accepts Outlook's.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,7 +30,7 @@ namespace OutlookStandIn
     }
 
     /// <summary>What NameSpace.MAPIOBJECT returns: the session's handle on the mailbox (RDOSession.MAPIOBJECT takes it).</summary>
-    public sealed class MapiSession : ComObject, IMailboxHolder
+    public sealed class MapiSession : StandInObject, IMailboxHolder
     {
         static MapiSession() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly Func<Mailbox> source;
@@ -67,7 +67,7 @@ namespace OutlookStandIn
         }
     }
 
-    public sealed class OlNameSpace : ComObject, NameSpace, IMailboxHolder
+    public sealed class OlNameSpace : StandInObject, NameSpace, IMailboxHolder
     {
         static OlNameSpace() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly ApplicationClass app;
@@ -77,9 +77,7 @@ namespace OutlookStandIn
         public Folders Folders => new OlFolders(null, Mailbox);
         public OlExchangeConnectionMode ExchangeConnectionMode => (OlExchangeConnectionMode)Mailbox.ExchangeConnectionMode;
         public string CurrentProfileName => "Outlook";
-        object _NameSpace.MAPIOBJECT => app.MapiObject;
-        /// <summary>For late-bound callers: Session.GetType().InvokeMember("MAPIOBJECT", BindingFlags.InvokeMethod, ...).</summary>
-        public object MAPIOBJECT() => app.MapiObject;
+        public object MAPIOBJECT => app.MapiObject;
         public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType) => Ol.Folder(Mailbox.GetDefaultFolder((int)FolderType));
         public MAPIFolder GetFolderFromID(string EntryIDFolder, object EntryIDStore = null) =>
             Ol.Folder(Mailbox.FindFolder(EntryIDFolder) ?? throw MapiError.Make(MapiError.NotFound, "No folder with EntryID " + EntryIDFolder));
@@ -87,7 +85,7 @@ namespace OutlookStandIn
             Ol.Item(Mailbox.FindItem(EntryIDItem) ?? throw MapiError.Make(MapiError.NotFound, "No item with EntryID " + EntryIDItem));
     }
 
-    public sealed class OlFolder : ComObject, Folder
+    public sealed class OlFolder : StandInObject, Folder
     {
         static OlFolder() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         public MailFolder Data { get; }
@@ -127,7 +125,7 @@ namespace OutlookStandIn
     }
 
     /// <summary>Sub-folders of a folder, or (folder null) the stores' root folders, as NameSpace.Folders.</summary>
-    public sealed class OlFolders : ComObject, Folders
+    public sealed class OlFolders : StandInObject, Folders
     {
         static OlFolders() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailFolder parent; readonly Mailbox mailbox;
@@ -157,7 +155,7 @@ namespace OutlookStandIn
     }
 
     /// <summary>A folder's items (live), or a snapshot made by Restrict.</summary>
-    public sealed class OlItems : ComObject, Items
+    public sealed class OlItems : StandInObject, Items
     {
         static OlItems() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailFolder folder; readonly List<MailItemData> snapshot;
@@ -173,7 +171,7 @@ namespace OutlookStandIn
         public IEnumerator GetEnumerator() => List().Select(Ol.Item).GetEnumerator();
     }
 
-    public abstract class OlItemBase : ComObject, _ItemBase
+    public abstract class OlItemBase : StandInObject, _ItemBase
     {
         static OlItemBase() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         public MailItemData Data { get; }
@@ -243,7 +241,7 @@ namespace OutlookStandIn
         public OlStorageItem(MailItemData d) : base(d) { }
     }
 
-    public sealed class OlUserProperties : ComObject, UserProperties
+    public sealed class OlUserProperties : StandInObject, UserProperties
     {
         static OlUserProperties() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item;
@@ -259,7 +257,7 @@ namespace OutlookStandIn
         public IEnumerator GetEnumerator() => item.GetUserProperties().Select(Wrap).GetEnumerator();
     }
 
-    public sealed class OlUserProperty : ComObject, UserProperty
+    public sealed class OlUserProperty : StandInObject, UserProperty
     {
         static OlUserProperty() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item; readonly UserPropertyData p;
@@ -270,7 +268,7 @@ namespace OutlookStandIn
         public void Delete() => item.RemoveUserProperty(p.Name);
     }
 
-    public sealed class OlPropertyAccessor : ComObject, PropertyAccessor
+    public sealed class OlPropertyAccessor : StandInObject, PropertyAccessor
     {
         static OlPropertyAccessor() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly IPropertyHost host;
@@ -281,7 +279,7 @@ namespace OutlookStandIn
         public void DeleteProperty(string SchemaName) => host.SetProperty(SchemaName, null);
     }
 
-    public sealed class OlRecipients : ComObject, Recipients
+    public sealed class OlRecipients : StandInObject, Recipients
     {
         static OlRecipients() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item;
@@ -294,7 +292,7 @@ namespace OutlookStandIn
         public IEnumerator GetEnumerator() => item.GetRecipients().Select(r => new OlRecipient(item, r)).GetEnumerator();
     }
 
-    public sealed class OlRecipient : ComObject, Recipient
+    public sealed class OlRecipient : StandInObject, Recipient
     {
         static OlRecipient() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item; readonly RecipientData r;
@@ -309,7 +307,7 @@ namespace OutlookStandIn
         public void Delete() { lock (item.Sync) item.Recipients.Remove(r); }
     }
 
-    public sealed class OlAddressEntry : ComObject, ExchangeUser
+    public sealed class OlAddressEntry : StandInObject, ExchangeUser
     {
         static OlAddressEntry() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         public AddressData Data { get; }
@@ -325,7 +323,7 @@ namespace OutlookStandIn
         public string PrimarySmtpAddress => Data.Smtp;
     }
 
-    public sealed class OlAttachments : ComObject, Attachments
+    public sealed class OlAttachments : StandInObject, Attachments
     {
         static OlAttachments() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item;
@@ -338,7 +336,7 @@ namespace OutlookStandIn
         public IEnumerator GetEnumerator() => item.GetAttachments().Select(a => new OlAttachment(a)).GetEnumerator();
     }
 
-    public sealed class OlAttachment : ComObject, Attachment
+    public sealed class OlAttachment : StandInObject, Attachment
     {
         static OlAttachment() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         public AttachmentData Data { get; }
@@ -353,7 +351,7 @@ namespace OutlookStandIn
         public void Delete() => Data.Item.RemoveAttachment(Data);
     }
 
-    public sealed class OlCategories : ComObject, Categories
+    public sealed class OlCategories : StandInObject, Categories
     {
         static OlCategories() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly Mailbox mb;
@@ -381,7 +379,7 @@ namespace OutlookStandIn
         public IEnumerator GetEnumerator() => List().Select(Wrap).GetEnumerator();
     }
 
-    public sealed class OlCategory : ComObject, Category
+    public sealed class OlCategory : StandInObject, Category
     {
         static OlCategory() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly Mailbox mb; readonly MasterCategory c;
@@ -396,7 +394,7 @@ namespace OutlookStandIn
     }
 
     /// <summary>The main window. The host sets what is selected: SetSelection, SetAttachmentSelection, SelectedText.</summary>
-    public sealed class OlExplorer : ComObject, Explorer
+    public sealed class OlExplorer : StandInObject, Explorer
     {
         static OlExplorer() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly ApplicationClass app;
@@ -433,7 +431,7 @@ namespace OutlookStandIn
     }
 
     /// <summary>An open item window; the host opens it with ApplicationClass.OpenInspector.</summary>
-    public sealed class OlInspector : ComObject, Inspector
+    public sealed class OlInspector : StandInObject, Inspector
     {
         static OlInspector() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly ApplicationClass app;
@@ -451,7 +449,7 @@ namespace OutlookStandIn
         }
     }
 
-    public sealed class OlSelection : ComObject, Selection
+    public sealed class OlSelection : StandInObject, Selection
     {
         static OlSelection() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly List<object> items;
@@ -461,7 +459,7 @@ namespace OutlookStandIn
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public sealed class OlAttachmentSelection : ComObject, AttachmentSelection
+    public sealed class OlAttachmentSelection : StandInObject, AttachmentSelection
     {
         static OlAttachmentSelection() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly List<Attachment> items;
@@ -480,7 +478,7 @@ namespace Microsoft.Office.Interop.Outlook
 
     /// <summary>The Outlook application the host creates (stand-in; the real one is created by Outlook):
     /// new ApplicationClass(folder) keeps its mailbox in folder/mailbox.json.</summary>
-    public class ApplicationClass : ComObject, Application, IMailboxHolder
+    public class ApplicationClass : StandInObject, Application, IMailboxHolder
     {
         static ApplicationClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         Mailbox mailbox;

@@ -1,6 +1,6 @@
 // Stand-in for the Redemption library: the classes behind the RDO interfaces, thin views of the Outlook
 // stand-in's Mailbox model (so an RDOSession attached through MAPIOBJECT sees what Outlook sees), written for
-// running the Rentarel ZALDAZO add-in here; not the real library. Every class derives from ComObject and
+// running the Rentarel ZALDAZO add-in here; not the real library. Every class derives from StandInObject and
 // registers a creation callback in its own static constructor, so Marshal.ReleaseComObject accepts it.
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ using RedemptionStandIn;
 namespace Redemption
 {
     [Guid("29AB7A12-B531-450E-8F7A-EA94C2F3C05F")]
-    public class RDOSessionClass : ComObject, RDOSession, IMailboxHolder
+    public class RDOSessionClass : StandInObject, RDOSession, IMailboxHolder
     {
         static RDOSessionClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         object mapiObject;
@@ -47,7 +47,7 @@ namespace Redemption
 
     /// <summary>Redemption's SafeExplorer over the Outlook stand-in's Explorer: ReadingPane.SelText is the host's SelectedText.</summary>
     [Guid("C3B05695-AE2C-4FD5-A191-2E4C782C03E0")]
-    public class SafeExplorerClass : ComObject, SafeExplorer
+    public class SafeExplorerClass : StandInObject, SafeExplorer
     {
         static SafeExplorerClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         public object Item { get; set; }
@@ -67,7 +67,7 @@ namespace RedemptionStandIn
         public static MailFolder FolderOf(RDOFolder f) => (f as RDOFolderClass)?.Data ?? throw MapiError.Make(MapiError.InvalidParameter, "Not a folder of the stand-in: " + f);
     }
 
-    public sealed class RDOStoresClass : ComObject, RDOStores
+    public sealed class RDOStoresClass : StandInObject, RDOStores
     {
         static RDOStoresClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly Mailbox mb;
@@ -76,7 +76,7 @@ namespace RedemptionStandIn
         public RDOStore DefaultStore => new RDOStoreClass(mb);
     }
 
-    public sealed class RDOStoreClass : ComObject, RDOStore
+    public sealed class RDOStoreClass : StandInObject, RDOStore
     {
         static RDOStoreClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly Mailbox mb;
@@ -86,7 +86,7 @@ namespace RedemptionStandIn
         public RDOFolder IPMRootFolder => Rdo.Folder(mb.Root);
     }
 
-    public sealed class RDOFolderClass : ComObject, RDOFolder
+    public sealed class RDOFolderClass : StandInObject, RDOFolder
     {
         static RDOFolderClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         public MailFolder Data { get; }
@@ -102,7 +102,7 @@ namespace RedemptionStandIn
         public void Delete() => Data.Delete();
     }
 
-    public sealed class RDOFoldersClass : ComObject, RDOFolders
+    public sealed class RDOFoldersClass : StandInObject, RDOFolders
     {
         static RDOFoldersClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailFolder parent;
@@ -114,7 +114,7 @@ namespace RedemptionStandIn
     }
 
     /// <summary>A folder's items (live), or a snapshot made by Restrict.</summary>
-    public sealed class RDOItemsClass : ComObject, RDOItems
+    public sealed class RDOItemsClass : StandInObject, RDOItems
     {
         static RDOItemsClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailFolder folder; readonly List<MailItemData> snapshot;
@@ -130,7 +130,7 @@ namespace RedemptionStandIn
         public RDOItems Restrict(string Filter) => new RDOItemsClass(folder, ItemFilter.Apply(List(), Filter));
     }
 
-    public class RDOMailClass : ComObject, RDOMail
+    public class RDOMailClass : StandInObject, RDOMail
     {
         static RDOMailClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         public MailItemData Data { get; }
@@ -193,7 +193,7 @@ namespace RedemptionStandIn
         public void ClearRecurrencePattern() => Data.ClearRecurrence();
     }
 
-    public sealed class RDORecurrencePatternClass : ComObject, RDORecurrencePattern
+    public sealed class RDORecurrencePatternClass : StandInObject, RDORecurrencePattern
     {
         static RDORecurrencePatternClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly RecurrenceData r;
@@ -212,7 +212,7 @@ namespace RedemptionStandIn
         public DateTime EndTime { get => r.EndTime; set => r.EndTime = value; }
     }
 
-    public sealed class RDOUserPropertiesClass : ComObject, RDOUserProperties
+    public sealed class RDOUserPropertiesClass : StandInObject, RDOUserProperties
     {
         static RDOUserPropertiesClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item;
@@ -226,7 +226,7 @@ namespace RedemptionStandIn
         public void Remove(object Index) => item.RemoveUserProperty(Index is string name ? name : Com.At(item.GetUserProperties(), Index).Name);
     }
 
-    public sealed class RDOUserPropertyClass : ComObject, RDOUserProperty
+    public sealed class RDOUserPropertyClass : StandInObject, RDOUserProperty
     {
         static RDOUserPropertyClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item; readonly UserPropertyData p;
@@ -237,7 +237,7 @@ namespace RedemptionStandIn
         public void Delete() => item.RemoveUserProperty(p.Name);
     }
 
-    public sealed class RDORecipientsClass : ComObject, RDORecipients
+    public sealed class RDORecipientsClass : StandInObject, RDORecipients
     {
         static RDORecipientsClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item;
@@ -249,7 +249,7 @@ namespace RedemptionStandIn
         public void Clear() { lock (item.Sync) item.Recipients.Clear(); }
     }
 
-    public sealed class RDORecipientClass : ComObject, RDORecipient
+    public sealed class RDORecipientClass : StandInObject, RDORecipient
     {
         static RDORecipientClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item; readonly RecipientData r;
@@ -263,7 +263,7 @@ namespace RedemptionStandIn
         public void Delete() { lock (item.Sync) item.Recipients.Remove(r); }
     }
 
-    public sealed class RDOAddressEntryClass : ComObject, RDOAddressEntry
+    public sealed class RDOAddressEntryClass : StandInObject, RDOAddressEntry
     {
         static RDOAddressEntryClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         public AddressData Data { get; }
@@ -276,7 +276,7 @@ namespace RedemptionStandIn
         public dynamic this[object PropTag] => Data.GetProperty(Dasl.Name(PropTag));
     }
 
-    public sealed class RDOAddressBookClass : ComObject, RDOAddressBook
+    public sealed class RDOAddressBookClass : StandInObject, RDOAddressBook
     {
         static RDOAddressBookClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly RDOSessionClass session;
@@ -286,7 +286,7 @@ namespace RedemptionStandIn
         public RDOAddressEntry GetAddressEntryFromID(string EntryID) => session.GetAddressEntryFromID(EntryID);
     }
 
-    public sealed class RDOAttachmentsClass : ComObject, RDOAttachments
+    public sealed class RDOAttachmentsClass : StandInObject, RDOAttachments
     {
         static RDOAttachmentsClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly MailItemData item;
@@ -299,7 +299,7 @@ namespace RedemptionStandIn
         public void Remove(int Index) => item.RemoveAttachment(Com.At(item.GetAttachments(), Index));
     }
 
-    public sealed class RDOAttachmentClass : ComObject, RDOAttachment
+    public sealed class RDOAttachmentClass : StandInObject, RDOAttachment
     {
         static RDOAttachmentClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         public AttachmentData Data { get; }
@@ -316,7 +316,7 @@ namespace RedemptionStandIn
         public void Delete() => Data.Item.RemoveAttachment(Data);
     }
 
-    public sealed class SafeReadingPaneClass : ComObject, SafeReadingPane
+    public sealed class SafeReadingPaneClass : StandInObject, SafeReadingPane
     {
         static SafeReadingPaneClass() { ExtensibleClassFactory.RegisterObjectCreationCallback(Com.Create); }
         readonly SafeExplorerClass explorer;
