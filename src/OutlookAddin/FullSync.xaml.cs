@@ -229,7 +229,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                     bool break_after_set = false;
                                     if (set_end > totalItems)
                                     {
-                                        set_end = totalItems;
+                                        set_end = totalItems + 1;
                                         break_after_set = true;
                                     }
 

@@ -87,6 +87,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 chkDiffProfile.Checked += new RoutedEventHandler(chkDiffProfile_Checked);
                 chkDiffProfile.Unchecked += new RoutedEventHandler(chkDiffProfile_Checked);
 
+                lstDetails.MouseDoubleClick += lstDetails_MouseDoubleClick;
+
                 detailsData = new ObservableCollection<ListBoxData>();
                 lstDetails.ItemsSource = detailsData;
 

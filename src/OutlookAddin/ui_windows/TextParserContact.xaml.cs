@@ -204,7 +204,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             cancelled = true;
         }
 
-        private async void ParseContact()
+        private async void ParseContact(string text)
         {
             try {
                 List<string> clientIds = new List<string>();
@@ -222,7 +222,6 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 lblCurrent = "Parsing Contact Information...";
                 UpdateProgressBar(1, progressCounter, lblCurrent, lblCount);
 
-                string text = new System.Windows.Documents.TextRange(this.txtSelectedText.Document.ContentStart, this.txtSelectedText.Document.ContentEnd).Text;
                 string result = await OutlookController.ParseTextContactAsync(text, this.selectedClientID);
                 if (!string.IsNullOrEmpty(result)) {
                     string[] parts = result.Split(';');
@@ -379,7 +378,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 System.Windows.MessageBox.Show("Please select a client.", "Error", System.Windows.MessageBoxButton.OK);
             }
             else {
-                Action act = () => ParseContact();  // create action
+                string text = new System.Windows.Documents.TextRange(this.txtSelectedText.Document.ContentStart, this.txtSelectedText.Document.ContentEnd).Text;
+                Action act = () => ParseContact(text);  // create action
                 Task.Run(act);
             }
         }

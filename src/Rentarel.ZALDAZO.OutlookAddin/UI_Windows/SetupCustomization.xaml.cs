@@ -416,7 +416,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                     var isReturn = false;
                                     if (ein > totalItems)
                                     {
-                                        ein = totalItems;
+                                        ein = totalItems + 1;
                                         isReturn = true;
                                     }
 
