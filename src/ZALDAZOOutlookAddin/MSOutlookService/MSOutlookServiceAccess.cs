@@ -548,7 +548,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                             }
                         }
 
-                    if (setup_completed)
+                    if (setup_completed || !string.IsNullOrEmpty(service_url))
                     {
                         serv = new MSOServ.MSOutlookService753();
                         serv.Timeout = 120000;
