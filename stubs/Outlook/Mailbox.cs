@@ -305,7 +305,7 @@ namespace OutlookStandIn
         public string Name { get; set; }
         /// <summary>OlCategoryColor value.</summary>
         public int Color { get; set; }
-        public int ShortcutKey { get; set; }
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)] public int ShortcutKey { get; set; }
         public string CategoryID { get; set; }
 
         // Outlook's category colours (RGB) by OlCategoryColor value, 1..25; 0 = none.
@@ -524,7 +524,7 @@ namespace OutlookStandIn
         public string Name { get; set; }
         public string EntryID { get; set; }
         /// <summary>The OlDefaultFolders value when this is a default folder, else 0.</summary>
-        public int DefaultFolder { get; set; }
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)] public int DefaultFolder { get; set; }
         public string ContainerClass { get; set; }
         /// <summary>Other MAPI properties set on the folder, by "0xIIII" property id (e.g. 0x10F4 PR_ATTR_HIDDEN).</summary>
         public Dictionary<string, object> Props { get; set; } = new Dictionary<string, object>();
@@ -661,7 +661,7 @@ namespace OutlookStandIn
         public int BodyFormat { get; set; } = 1;
         public string Categories { get; set; }
         /// <summary>olNormal = 0 ... olPrivate = 2.</summary>
-        public int Sensitivity { get; set; }
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)] public int Sensitivity { get; set; }
         public string SenderName { get; set; }
         public string SenderEmailAddress { get; set; }
         public string SenderEmailType { get; set; }
@@ -671,21 +671,21 @@ namespace OutlookStandIn
         public string ReceivedByEntryID { get; set; }
         public DateTime? ReceivedTime { get; set; }
         public DateTime? SentOn { get; set; }
-        public bool Sent { get; set; }
-        public bool UnRead { get; set; }
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)] public bool Sent { get; set; }
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)] public bool UnRead { get; set; }
         public string InternetMessageId { get; set; }
         public DateTime? CreationTime { get; set; }
         public DateTime? LastModificationTime { get; set; }
         // appointment fields
         public DateTime? Start { get; set; }
         public DateTime? End { get; set; }
-        public bool AllDayEvent { get; set; }
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)] public bool AllDayEvent { get; set; }
         public string Location { get; set; }
         /// <summary>olFree = 0, olTentative = 1, olBusy = 2, olOutOfOffice = 3.</summary>
         public int BusyStatus { get; set; } = 2;
         /// <summary>olNonMeeting = 0, olMeeting = 1, olMeetingReceived = 3, olMeetingCanceled = 5.</summary>
-        public int MeetingStatus { get; set; }
-        public bool ReminderSet { get; set; }
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)] public int MeetingStatus { get; set; }
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)] public bool ReminderSet { get; set; }
         public int ReminderMinutesBeforeStart { get; set; } = 15;
         public RecurrenceData Recurrence { get; set; }
 

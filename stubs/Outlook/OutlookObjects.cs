@@ -11,7 +11,9 @@ using Microsoft.Office.Interop.Outlook;
 
 namespace OutlookStandIn
 {
-    /// <summary>The creation callback every stand-in class registers.</summary>
+    /// <summary>The creation callback every stand-in class registers. Note: call members of the stand-in classes
+    /// through their interfaces or as x.Member, never as x?.Member on a class-typed x: Mono (seen on aarch64)
+    /// miscompiles that non-virtual call on COM-derived objects (wrong value or a crash).</summary>
     public static class Com
     {
         public static IntPtr Create(IntPtr aggregator) => Marshal.GetIUnknownForObject(new object());

@@ -64,7 +64,8 @@ namespace RedemptionStandIn
     {
         public static RDOMail Item(MailItemData d) => d == null ? null : d.IsAppointment ? new RDOAppointmentItemClass(d) : new RDOMailClass(d);
         public static RDOFolder Folder(MailFolder f) => f == null ? null : new RDOFolderClass(f);
-        public static MailFolder FolderOf(RDOFolder f) => (f as RDOFolderClass)?.Data ?? throw MapiError.Make(MapiError.InvalidParameter, "Not a folder of the stand-in: " + f);
+        // No `x?.Member` on the stand-in classes: Mono (aarch64) miscompiles such non-virtual calls on COM-derived objects.
+        public static MailFolder FolderOf(RDOFolder f) => f is RDOFolderClass c ? c.Data : throw MapiError.Make(MapiError.InvalidParameter, "Not a folder of the stand-in: " + f);
     }
 
     public sealed class RDOStoresClass : StandInObject, RDOStores
@@ -322,6 +323,6 @@ namespace RedemptionStandIn
         readonly SafeExplorerClass explorer;
         public SafeReadingPaneClass(SafeExplorerClass explorer) { this.explorer = explorer; }
         /// <summary>The text selected in the Outlook stand-in's explorer (OlExplorer.SelectedText).</summary>
-        public string SelText => (explorer.Item as OlExplorer)?.SelectedText ?? "";
+        public string SelText => explorer.Item is OlExplorer e ? e.SelectedText ?? "" : "";
     }
 }
