@@ -16,7 +16,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
         [Fact]
         public void WeeklyPatternRoundTripsThroughRedemption()
         {
-            host.NewMailbox();
+            host.Reset();
             RDOSession session = new RDOSession();
             session.MAPIOBJECT = host.AddIn.MAPIObject;
             RDOAppointmentItem appointment = (RDOAppointmentItem)session.GetDefaultFolder(rdoDefaultFolders.olFolderCalendar).Items.Add("IPM.Appointment");

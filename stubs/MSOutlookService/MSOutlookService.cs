@@ -56,7 +56,8 @@ namespace Rentarel.ZALDAZO.MSOutlookServiceStub
         /// <summary>Lock on this while reading or changing Data from another thread.</summary>
         public object SyncRoot { get { return sync; } }
         /// <summary>Where one line per call is written; null = quiet.</summary>
-        public TextWriter Log { get; set; }
+        public TextWriter Log { get { return log; } set { log = value == null ? null : TextWriter.Synchronized(value); } }
+        TextWriter log;
         public IEnumerable<string> WebMethods { get { return methods.Keys; } }
 
         public static int Main(string[] args)
@@ -68,7 +69,12 @@ namespace Rentarel.ZALDAZO.MSOutlookServiceStub
                 return 2;
             }
             var host = new MSOutlookServiceHost { Log = Console.Out };
-            host.Start(port, args[1]);
+            try { host.Start(port, args[1]); }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("MSOutlookService: cannot start: " + ex.Message);
+                return 1;
+            }
             Console.WriteLine("MSOutlookService753 replacement: " + host.ServiceUrl + " (data: " + host.DataFile + ")");
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
