@@ -453,7 +453,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 else
                 {
                     UpdateContactListDelegate act = new UpdateContactListDelegate(UpdateContactList);
-                    lstContacts.Dispatcher.Invoke(act, contacts);
+                    lstContacts.Dispatcher.Invoke(act, new object[] { contacts });
                 }
             }
         }
@@ -481,7 +481,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 else
                 {
                     UpdateCandidateListDelegate act = new UpdateCandidateListDelegate(UpdateCandidateList);
-                    lstCandidates.Dispatcher.Invoke(act, candidates);
+                    lstCandidates.Dispatcher.Invoke(act, new object[] { candidates });
                 }
             }
         }
@@ -509,7 +509,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 else
                 {
                     UpdateJoborderListDelegate act = new UpdateJoborderListDelegate(UpdateJoborderList);
-                    lstJobs.Dispatcher.Invoke(act, jobs);
+                    lstJobs.Dispatcher.Invoke(act, new object[] { jobs });
                 }
             }
         }
