@@ -231,7 +231,7 @@ namespace Rentarel.ZALDAZO.MSOutlookServiceStub
             try
             {
                 var req = ctx.Request;
-                if (!string.Equals(req.Url.AbsolutePath, ServicePath, StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals("/" + req.Url.AbsolutePath.TrimStart('/'), ServicePath, StringComparison.OrdinalIgnoreCase))   // a NUI URL gives "//WebServices/..."
                 {
                     Reply(ctx, 404, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes("Not found: " + req.Url.AbsolutePath));
                     return;
