@@ -47,7 +47,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             SetInboundAutosync(true);
             Mailbox started = Start();
             Assert.False(host.Service.Data.EmailsToSend.Single().Acknowledged);
-            Assert.Null(SettingsMail(started).GetProperty(FolderListDasl));
+            Assert.Empty(started.SentItems.GetItems());
         }
 
         private static void SetInboundAutosync(bool enabled)

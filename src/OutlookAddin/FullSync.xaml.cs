@@ -287,6 +287,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 }
 
                 Globals.ThisAddIn.SyncInProcess = false;
+                Globals.ThisAddIn.CalendarSyncInProcess = false;
             }
             catch (System.Exception ex)
             {

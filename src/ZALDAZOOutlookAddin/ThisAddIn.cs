@@ -153,11 +153,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 // Carry the settings of the old settings item over
                 sa.GetSettingsFromStorageItem();
             }
-            if (sa.SetupCompleted)
-            {
-                // Store the folder list the e-mail auto-sync works on
-                sa.UpdateOutlookFolders();
-            }
+            // Store the folder list the e-mail auto-sync works on
+            sa.UpdateOutlookFolders();
             sa.Close();
 
             autoSyncPass = Task.Run(() => AutoSync());

@@ -476,6 +476,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 }
 
                 Globals.ThisAddIn.SyncInProcess = false;
+                Globals.ThisAddIn.CalendarSyncInProcess = false;
             }
             catch (Exception e)
             {
