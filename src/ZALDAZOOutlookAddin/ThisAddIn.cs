@@ -206,12 +206,11 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     }
                     if (!sa.DisableCalendarAutosync && !CalendarSyncInProcess)
                     {
-                        DateTime passTime = DateTime.Now;
                         OutlookController.RDOGetAppointmentsFromZALDAZOToSendViaOutlook();
                         OutlookController.RDOGetAppointmentsFromZALDAZO(sa.CalendarLastSyncDate);
                         OutlookController.RDOSyncNewAppointments();
                         OutlookController.RDOSyncUpdatedAppointments(sa.CalendarLastSyncDate);
-                        sa.CalendarLastSyncDate = passTime;
+                        sa.CalendarLastSyncDate = DateTime.Now;
                         sa.SaveChanges();
                     }
                 }

@@ -727,7 +727,7 @@ namespace OutlookStandIn
         {
             lock (Sync)
             {
-                LastModificationTime = DateTime.Now;
+                LastModificationTime = new DateTime(DateTime.Now.Ticks / TimeSpan.TicksPerSecond * TimeSpan.TicksPerSecond, DateTimeKind.Local);   // to the second, as Outlook gives it
                 if (CreationTime == null) CreationTime = LastModificationTime;
                 if (!Stored && Folder != null) { Folder.ListFor(this).Add(this); Stored = true; Mailbox?.Index(this); }
             }

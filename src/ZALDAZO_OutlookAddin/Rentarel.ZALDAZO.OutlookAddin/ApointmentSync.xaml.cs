@@ -80,10 +80,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             {
                 /* Load Session */
                 objSession = new RDOSession();
-                objSession.MAPIOBJECT = Globals.ThisAddIn.Application.Session.GetType().
-                            InvokeMember("MAPIOBJECT",
-                                System.Reflection.BindingFlags.InvokeMethod,
-                                null, Globals.ThisAddIn.Application.Session, null);
+                objSession.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
 
                 /* Load Calendar Folder of Current Session */
                 objFolder = objSession.GetDefaultFolder(rdoDefaultFolders.olFolderCalendar);
