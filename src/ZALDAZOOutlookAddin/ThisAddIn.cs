@@ -207,8 +207,12 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                         OutlookController.RDOGetAppointmentsFromZALDAZO(sa.CalendarLastSyncDate);
                         OutlookController.RDOSyncNewAppointments();
                         OutlookController.RDOSyncUpdatedAppointments(sa.CalendarLastSyncDate);
-                        sa.CalendarLastSyncDate = DateTime.Now;
-                        sa.SaveChanges();
+
+                        // Store the time of the pass over the settings as they are now (the settings window may have saved meanwhile)
+                        MSOServiceAccess current = new MSOServiceAccess();
+                        current.CalendarLastSyncDate = DateTime.Now;
+                        current.SaveChanges();
+                        current.Close();
                     }
                 }
             }
