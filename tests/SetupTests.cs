@@ -1,4 +1,7 @@
+using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using OutlookStandIn;
 using Redemption;
 using Rentarel.ZALDAZO.MSOutlookServiceStub;
@@ -32,7 +35,36 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Equal("ZaldazoDemo7f3a", sa.UniqueID);
             Assert.Equal(host.Service.ServiceUrl, sa.ServiceURL);
             Assert.Equal(appUrl, sa.ApplicationURL);
+            Assert.Equal(AddInHost.Password, sa.ZaldazoPassword);
             sa.Close();
+            MailItemData settings = host.Outlook.Mailbox.AllItems().Single(i => i.Subject == "Rentarel ADDIN SETTINGS");
+            Assert.NotEqual(AddInHost.Password, settings.GetUserProperty("ZALDAZO.Password"));
+        }
+
+        /// <summary>The calendar's last sync date is saved and read back whatever the user's culture writes dates with.</summary>
+        [Fact]
+        public void CalendarLastSyncDateReadsBackUnderAnotherTimeSeparator()
+        {
+            host.ResetAndSetUp();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo dotted = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            dotted.DateTimeFormat.TimeSeparator = ".";
+            DateTime last = new DateTime(2024, 5, 1, 10, 30, 15);
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = dotted;
+                MSOServiceAccess sa = new MSOServiceAccess();
+                sa.CalendarLastSyncDate = last;
+                sa.SaveChanges();
+                sa.Close();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            MSOServiceAccess back = new MSOServiceAccess();
+            Assert.Equal(last, back.CalendarLastSyncDate);
+            back.Close();
         }
 
         /// <summary>The wizard as SetupCredentials, SetupCustomization (options, first sync) and its SetupCompleted run it,

@@ -118,6 +118,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
                 #region Categorize/Sync all emails/calendar in folders
                 int pos = 0;
+                bool syncFailed = false;
                 foreach (String entryID in folder_list)
                 {
                     if (this.cancelTask) { Globals.ThisAddIn.SyncInProcess = false; Globals.ThisAddIn.CalendarSyncInProcess = false; break; }
@@ -266,6 +267,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     catch (System.Exception ex)
                     {
                         Debug.WriteLine("ERROR");
+                        syncFailed = true;
                     }
                     finally
                     {
@@ -281,9 +283,9 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 if (!this.cancelTask)
                 {
                     UpdateProgressBar(100, 100, false);
-                    UpdateProgressLabel("Completed");
+                    UpdateProgressLabel(syncFailed ? "Completed with errors" : "Completed");
                     this.closeWindow = true;
-                    this.SetupCompleted(true, true, sync_emails, sync_calendar);
+                    this.SetupCompleted(true, !syncFailed, sync_emails, sync_calendar);
                 }
 
                 Globals.ThisAddIn.SyncInProcess = false;
@@ -293,6 +295,12 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             {
                 Globals.ThisAddIn.SyncInProcess = false;
                 Globals.ThisAddIn.CalendarSyncInProcess = false;
+                this.Dispatcher.Invoke(new Action(() =>
+                {
+                    MessageBox.Show("The full sync failed: " + ex.Message, "Error", MessageBoxButton.OK);
+                    this.btnNext.IsEnabled = true;
+                    this.btnClose.IsEnabled = true;
+                }));
             }
             #endregion
         }

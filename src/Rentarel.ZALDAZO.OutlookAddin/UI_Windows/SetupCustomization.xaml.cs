@@ -271,6 +271,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 }
 
                 var progressFolderIteration = 0;
+                var syncFailed = false;
                 foreach (string folder_id_str in folderIDs)
                 {
                     RDOItems cachedItems = null;
@@ -448,6 +449,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     catch (Exception ex)
                     {
                         Debug.WriteLine("ERROR");
+                        syncFailed = true;
                     }
                     finally
                     {
@@ -470,9 +472,9 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 if (!this.cancelTask)
                 {
                     this.UpdateProgressBar(100, 100, false);
-                    this.UpdateProgressLabel("Completed");
+                    this.UpdateProgressLabel(syncFailed ? "Completed with errors" : "Completed");
                     this.closeWindow = true;
-                    this.SetupCompleted(true, true, sync_emails, sync_calendar);
+                    this.SetupCompleted(true, !syncFailed, sync_emails, sync_calendar);
                 }
 
                 Globals.ThisAddIn.SyncInProcess = false;
@@ -482,6 +484,12 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             {
                 Globals.ThisAddIn.SyncInProcess = false;
                 Globals.ThisAddIn.CalendarSyncInProcess = false;
+                this.Dispatcher.Invoke(new Action(() =>
+                {
+                    MessageBox.Show("The first sync failed: " + e.Message, "Error", MessageBoxButton.OK);
+                    btnNext.IsEnabled = true;
+                    btnClose.IsEnabled = true;
+                }));
             }
         }
 
@@ -493,7 +501,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 if (completed)
                 {
                     setup.SetupCompleted = true;
-                    if (email_sync)
+                    if (chkEnableOutboundAutoSync.IsChecked.HasValue && chkEnableOutboundAutoSync.IsChecked.Value)
                     {
                         setup.DisableOutboundAutoSync = false;
                     }

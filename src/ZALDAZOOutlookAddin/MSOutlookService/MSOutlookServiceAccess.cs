@@ -10,6 +10,8 @@ using Microsoft.Office.Tools.Outlook;
 using Newtonsoft.Json;
 using Redemption;
 using System.Globalization;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace Rentarel.ZALDAZO.OutlookAddin
 {
@@ -324,7 +326,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                         }
                         else
                         {
-                            zaldazo_password = value;
+                            zaldazo_password = UnprotectPassword(value);
                         }
 
                     value = "";
@@ -737,7 +739,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 if (ms_mail != null)
                 {
                     ms_mail[CUSTOM_FIELD_DASL + "ZALDAZO.UserID/0x0000001F"] = zaldazo_userid.ToString();
-                    ms_mail[CUSTOM_FIELD_DASL + "ZALDAZO.Password/0x0000001F"] = zaldazo_password;
+                    ms_mail[CUSTOM_FIELD_DASL + "ZALDAZO.Password/0x0000001F"] = ProtectPassword(zaldazo_password);
                     ms_mail[CUSTOM_FIELD_DASL + "ZALDAZO.Username/0x0000001F"] = zaldazo_username;
                     ms_mail[CUSTOM_FIELD_DASL + "ZALDAZO.ServiceURL/0x0000001F"] = service_url;
                     ms_mail[CUSTOM_FIELD_DASL + "ZALDAZO.ApplicationURL/0x0000001F"] = app_url;
@@ -783,7 +785,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
                     if (calendar_last_sync_date != DateTime.MaxValue)
                     {
-                        ms_mail[CUSTOM_FIELD_DASL + "ZALDAZO.CalendarLastSyncDate/0x0000001F"] = calendar_last_sync_date.ToString("yyyy-MM-dd HH:mm:ss");
+                        ms_mail[CUSTOM_FIELD_DASL + "ZALDAZO.CalendarLastSyncDate/0x0000001F"] = calendar_last_sync_date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                     }
 
                     if (disable_calendar_autosync == true)
@@ -816,6 +818,29 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
                     ms_mail.Save();
                 }
+            }
+        }
+
+        // The settings mail syncs with the mailbox, so the password is kept in it encrypted for the Windows user
+        // (DPAPI); a plain one saved by an older version still reads.
+        private static string ProtectPassword(string password)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser));
+        }
+
+        private static string UnprotectPassword(string value)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+            }
+            catch (FormatException)
+            {
+                return value;
+            }
+            catch (CryptographicException)
+            {
+                return value;
             }
         }
 
