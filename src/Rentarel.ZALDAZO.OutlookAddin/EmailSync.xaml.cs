@@ -60,104 +60,119 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         private void UserControl4_Closed(object sender, EventArgs e)
         {
             this.cancelled = true;
-            if (rdoSession != null)
-            {
-                Marshal.ReleaseComObject(this.rdoSession);
-                this.rdoSession = null;
-            }
         }
 
         private async void SyncEmails()
         {
-            if (mailItemIds.Count > 0)
+            Redemption.RDOMail rdoMail = null;
+            try
             {
-                this.rdoSession = new Redemption.RDOSession();
-                this.rdoSession.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
-
-                int countCompleted = 0;
-                foreach (string mailItemId in mailItemIds)
+                if (mailItemIds.Count > 0)
                 {
-                    if (cancelled)
+                    this.rdoSession = new Redemption.RDOSession();
+                    this.rdoSession.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
+
+                    int countCompleted = 0;
+                    foreach (string mailItemId in mailItemIds)
                     {
-                        Debug.WriteLine("Cancelled");
-                        break;
-                    }
-
-                    string lblCurrent = "";
-                    string lblCounter = "";
-
-                    Redemption.RDOMail rdoMail = rdoSession.GetMessageFromID(mailItemId);
-                    if (rdoMail != null)
-                    {
-                        string subject = rdoMail.Subject;
-                        if (string.IsNullOrEmpty(subject))
+                        if (cancelled)
                         {
-                            subject = "(No Subject)";
-                        }
-                        else
-                        {
-                            if (subject.Length > 60)
-                                subject = subject.Substring(0, 60) + "...";
+                            Debug.WriteLine("Cancelled");
+                            break;
                         }
 
-                        lblCurrent = string.Format("Syncing {0}...", subject);
-                        lblCounter = string.Format("{0}/{1}", countCompleted.ToString(), mailItemIds.Count);
-                        UpdateProgressBar(mailItemIds.Count, countCompleted, lblCurrent, lblCounter);
+                        string lblCurrent = "";
+                        string lblCounter = "";
 
-                        if (!OutlookController.RDOIsMailCategorized(rdoMail))
+                        rdoMail = rdoSession.GetMessageFromID(mailItemId);
+                        if (rdoMail != null)
                         {
-                            OutlookController.RDOCategorizeEmail(rdoMail);
-                        }
-
-                        if (OutlookController.RDOIsMailCategorized(rdoMail))
-                        {
-                            string result = await OutlookController.RDOSyncEmailAsync(rdoMail, this.syncAttachments);
-                            if (!string.IsNullOrEmpty(result))
+                            string subject = rdoMail.Subject;
+                            if (string.IsNullOrEmpty(subject))
                             {
-                                string[] resultArr = result.Split(';');
-                                if (resultArr[0] == "1")
+                                subject = "(No Subject)";
+                            }
+                            else
+                            {
+                                if (subject.Length > 60)
+                                    subject = subject.Substring(0, 60) + "...";
+                            }
+
+                            lblCurrent = string.Format("Syncing {0}...", subject);
+                            lblCounter = string.Format("{0}/{1}", countCompleted.ToString(), mailItemIds.Count);
+                            UpdateProgressBar(mailItemIds.Count, countCompleted, lblCurrent, lblCounter);
+
+                            if (!OutlookController.RDOIsMailCategorized(rdoMail))
+                            {
+                                OutlookController.RDOCategorizeEmail(rdoMail);
+                            }
+
+                            if (OutlookController.RDOIsMailCategorized(rdoMail))
+                            {
+                                string result = await OutlookController.RDOSyncEmailAsync(rdoMail, this.syncAttachments);
+                                if (!string.IsNullOrEmpty(result))
                                 {
-                                    UpdateDetailsListbox(string.Format("Sync completed. ({0})", subject));
-                                }
-                                else if (resultArr[0] == "2")
-                                {
-                                    UpdateDetailsListbox(string.Format("Previously synced. ({0})", subject));
-                                }
-                                else if (resultArr[0] == "3" && rdoMail.Attachments.Count > 0)
-                                {
-                                    UpdateDetailsListbox(string.Format("Attachments synced. ({0})", subject));
-                                }
-                                else if (resultArr[0] == "3")
-                                {
-                                    UpdateDetailsListbox(string.Format("Previously synced. No attachments found. ({0})", subject));
-                                }
-                                else
-                                {
-                                    UpdateDetailsListbox(string.Format("Sync failed. ({0})", subject));
+                                    string[] resultArr = result.Split(';');
+                                    if (resultArr[0] == "1")
+                                    {
+                                        UpdateDetailsListbox(string.Format("Sync completed. ({0})", subject));
+                                    }
+                                    else if (resultArr[0] == "2")
+                                    {
+                                        UpdateDetailsListbox(string.Format("Previously synced. ({0})", subject));
+                                    }
+                                    else if (resultArr[0] == "3" && rdoMail.Attachments.Count > 0)
+                                    {
+                                        UpdateDetailsListbox(string.Format("Attachments synced. ({0})", subject));
+                                    }
+                                    else if (resultArr[0] == "3")
+                                    {
+                                        UpdateDetailsListbox(string.Format("Previously synced. No attachments found. ({0})", subject));
+                                    }
+                                    else
+                                    {
+                                        UpdateDetailsListbox(string.Format("Sync failed. ({0})", subject));
+                                    }
                                 }
                             }
+                            else
+                            {
+                                UpdateDetailsListbox(string.Format("Uncategorized e-mail. ({0})", subject));
+                            }
+
+                            #region Outlook and Redemption releasing memory
+                            Marshal.ReleaseComObject(rdoMail);
+                            rdoMail = null;
+                            #endregion
                         }
-                        else
+
+                        countCompleted++;
+                        lblCounter = string.Format("{0}/{1}", countCompleted.ToString(), this.mailItemIds.Count);
+                        if (countCompleted == this.mailItemIds.Count)
                         {
-                            UpdateDetailsListbox(string.Format("Uncategorized e-mail. ({0})", subject));
+                            lblCurrent = "";
                         }
-
-                        #region Outlook and Redemption releasing memory
-                        Marshal.ReleaseComObject(rdoMail);
-                        rdoMail = null;
-                        #endregion
+                        UpdateProgressBar(mailItemIds.Count, countCompleted, lblCurrent, lblCounter);
                     }
 
-                    countCompleted++;
-                    lblCounter = string.Format("{0}/{1}", countCompleted.ToString(), this.mailItemIds.Count);
-                    if (countCompleted == this.mailItemIds.Count)
-                    {
-                        lblCurrent = "";
-                    }
-                    UpdateProgressBar(mailItemIds.Count, countCompleted, lblCurrent, lblCounter);
+                    UpdateDetailsListbox("Done!");
                 }
-
-                UpdateDetailsListbox("Done!");
+            }
+            catch (Exception e)
+            {
+                LogFileEntry lfe = new LogFileEntry();
+                lfe.Date = DateTime.Now;
+                lfe.ExceptionName = e.GetType().Name;
+                lfe.ExceptionMessage = e.Message;
+                lfe.StackTrace = e.StackTrace;
+                lfe.CustomMessage = "Caused during EmailSync.xaml.cs.SyncEmails()";
+                LogFile.WriteToLogFile(lfe);
+                UpdateDetailsListbox(string.Format("Sync failed. ({0})", e.Message));
+            }
+            finally
+            {
+                if (rdoMail != null) { Marshal.ReleaseComObject(rdoMail); rdoMail = null; }
+                if (rdoSession != null) { Marshal.ReleaseComObject(this.rdoSession); this.rdoSession = null; }
             }
 
             UpdateCloseButton(true);

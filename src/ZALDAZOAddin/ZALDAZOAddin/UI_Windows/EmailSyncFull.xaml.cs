@@ -199,102 +199,119 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         void UserControl4_Closed(object sender, EventArgs e)
         {
-            if (rdoSession != null)
-            {
-                Marshal.ReleaseComObject(rdoSession);
-                rdoSession = null;
-            }
             cancelled = true;
         }
 
         private async void SyncEmails()
         {
-            if (mailItemIds.Count > 0)
+            Redemption.RDOMail email = null;
+            try
             {
-                rdoSession = new Redemption.RDOSession();
-                rdoSession.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
-                var index = 0;
-
-                foreach (var emailId in mailItemIds)
+                if (mailItemIds.Count > 0)
                 {
-                    if (cancelled)
+                    rdoSession = new Redemption.RDOSession();
+                    rdoSession.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
+                    var index = 0;
+
+                    foreach (var emailId in mailItemIds)
                     {
-                        Debug.WriteLine("Cancelled");
-                        break;
-                    }
-
-                    string lblCurrentText = "";
-                    string lblCounter = "";
-                    var subject = "";
-
-                    var email = rdoSession.GetMessageFromID(emailId);
-
-                    if (email != null)
-                    {
-                        subject = email.Subject;
-                        if (string.IsNullOrEmpty(subject))
+                        if (cancelled)
                         {
-                            subject = "(No Subject)";
+                            Debug.WriteLine("Cancelled");
+                            break;
                         }
-                        else if (subject.Length > 60)
+
+                        string lblCurrentText = "";
+                        string lblCounter = "";
+                        var subject = "";
+
+                        email = rdoSession.GetMessageFromID(emailId);
+
+                        if (email != null)
                         {
-                            subject = subject.Substring(0, 60) + "...";
+                            subject = email.Subject;
+                            if (string.IsNullOrEmpty(subject))
+                            {
+                                subject = "(No Subject)";
+                            }
+                            else if (subject.Length > 60)
+                            {
+                                subject = subject.Substring(0, 60) + "...";
+                            }
+                            lblCurrentText = string.Format("Syncing {0}...", subject);
+                            lblCounter = string.Format("{0}/{1}", index.ToString(), mailItemIds.Count);
+
+                            UpdateProgressBar(mailItemIds.Count, index, lblCurrentText, lblCounter);
+                            var selectedCandidates = new List<int>();
+                            var selectedContacts = new List<int>();
+
+                            if (selectedCandidateID > 0)
+                            {
+                                selectedCandidates.Add(selectedCandidateID);
+                            }
+                            if (selectedContactID > 0)
+                            {
+                                selectedContacts.Add(selectedContactID);
+                            }
+
+                            var result = await OutlookController.RDOSyncEmailAsync(email, syncAttachments, selectedCandidates, selectedContacts);
+
+                            if (!string.IsNullOrEmpty(result))
+                            {
+                                var resultData = result.Split(new Char[] { ';' });
+                                if (resultData[0] == "1")
+                                {
+                                    UpdateDetailsListbox(string.Format("Sync completed. ({0})", subject));
+                                }
+                                else if (resultData[0] == "2")
+                                {
+                                    UpdateDetailsListbox(string.Format("Previously synced. ({0})", subject));
+                                }
+                                else if (resultData[0] == "3")
+                                {
+                                    UpdateDetailsListbox(string.Format("Attachments synced. ({0})", subject));
+                                }
+                                else
+                                {
+                                    UpdateDetailsListbox(string.Format("Sync failed. ({0})", subject));
+                                }
+                            }
+                            //this is needed to properly release references
+                            Marshal.ReleaseComObject(email);
+                            email = null;
                         }
-                        lblCurrentText = string.Format("Syncing {0}...", subject);
+
+                        ++index;
                         lblCounter = string.Format("{0}/{1}", index.ToString(), mailItemIds.Count);
+                        //done working on this doc
+                        //change the label's text
+                        if (index == mailItemIds.Count)
+                        {
+                            lblCurrentText = "";
+                        }
 
                         UpdateProgressBar(mailItemIds.Count, index, lblCurrentText, lblCounter);
-                        var selectedCandidates = new List<int>();
-                        var selectedContacts = new List<int>();
-
-                        if (selectedCandidateID > 0)
-                        {
-                            selectedCandidates.Add(selectedCandidateID);
-                        }
-                        if (selectedContactID > 0)
-                        {
-                            selectedContacts.Add(selectedContactID);
-                        }
-
-                        var result = await OutlookController.RDOSyncEmailAsync(email, syncAttachments, selectedCandidates, selectedContacts);
-
-                        if (!string.IsNullOrEmpty(result))
-                        {
-                            var resultData = result.Split(new Char[] { ';' });
-                            if (resultData[0] == "1")
-                            {
-                                UpdateDetailsListbox(string.Format("Sync completed. ({0})", subject));
-                            }
-                            else if (resultData[0] == "2")
-                            {
-                                UpdateDetailsListbox(string.Format("Previously synced. ({0})", subject));
-                            }
-                            else if (resultData[0] == "3")
-                            {
-                                UpdateDetailsListbox(string.Format("Attachments synced. ({0})", subject));
-                            }
-                            else
-                            {
-                                UpdateDetailsListbox(string.Format("Sync failed. ({0})", subject));
-                            }
-                        }
-                        //this is needed to properly release references
-                        Marshal.ReleaseComObject(email);
-                        email = null;
                     }
-
-                    ++index;
-                    lblCounter = string.Format("{0}/{1}", index.ToString(), mailItemIds.Count);
-                    //done working on this doc
-                    //change the label's text
-                    if (index == mailItemIds.Count)
-                    {
-                        lblCurrentText = "";
-                    }
-
-                    UpdateProgressBar(mailItemIds.Count, index, lblCurrentText, lblCounter);
+                    UpdateDetailsListbox("Done!");
                 }
-                UpdateDetailsListbox("Done!");
+            }
+            catch (System.Exception ex)
+            {
+                var errorLog = new LogFileEntry()
+                {
+                    Date = DateTime.Now,
+                    ExceptionName = ex.GetType().Name,
+                    ExceptionMessage = ex.Message,
+                    StackTrace = ex.StackTrace,
+                    CustomMessage = "Caused during EmailSyncFull.xaml.cs.SyncEmails()"
+                };
+                LogFile.WriteToLogFile(errorLog);
+                UpdateDetailsListbox(string.Format("Sync failed. ({0})", ex.Message));
+            }
+            finally
+            {
+                if (email != null) { Marshal.ReleaseComObject(email); email = null; }
+                if (rdoSession != null) { Marshal.ReleaseComObject(rdoSession); rdoSession = null; }
             }
 
             UpdateCloseButton(true);
