@@ -115,7 +115,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         private void lstClientContact_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.AddedItems.Count > 0)
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is ListBoxData)
             {
                 var item = (ListBoxData) e.AddedItems[0];
                 selectedContactID = System.Convert.ToInt32(item.Value);
@@ -128,7 +128,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         private void lstCandidate_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.AddedItems.Count > 0)
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is ListBoxData)
             {
                 var item = (ListBoxData) e.AddedItems[0];
                 selectedCandidateID = System.Convert.ToInt32(item.Value);
