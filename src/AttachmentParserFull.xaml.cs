@@ -187,7 +187,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         void LstHotlists_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.AddedItems.Count > 0)
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is ListBoxData)
             {
                 ListBoxData selectedRow = (ListBoxData)e.AddedItems[0];
                 selectedHotListID = Convert.ToInt32(selectedRow.Value);
@@ -233,7 +233,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         void LstJobs_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.AddedItems.Count > 0)
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is ListBoxData)
             {
                 ListBoxData selectedRow = (ListBoxData)e.AddedItems[0];
                 selectedJobID = Convert.ToInt32(selectedRow.Value);

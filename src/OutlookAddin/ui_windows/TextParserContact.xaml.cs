@@ -136,7 +136,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         private void lstClients_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            if (e.AddedItems.Count > 0) {
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is ListBoxData) {
                 ListBoxData item = (ListBoxData)e.AddedItems[0];
 
                 selectedClientID = System.Convert.ToInt32(item.Value);

@@ -202,7 +202,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         void lstClients_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.AddedItems.Count > 0)
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is ListBoxData)
             {
                 ListBoxData selected = (ListBoxData)e.AddedItems[0];
                 selectedClientID = Convert.ToInt32(selected.Value);
