@@ -184,12 +184,12 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     if (string.IsNullOrEmpty(this.candName))
                         candName = OutlookController.GetCandidateNameFromID(Convert.ToInt32(prop.Value));
 
-                    this.selectedCandidateID = Convert.ToInt32(prop.Value);
-
                     UpdateCandidateList(
                         new string[1][] {
                             new string[2] { string.Format("{0}", "Adding to Candidate "+ candName +" (ID: " + prop.Value + ")"), "0" }
                         });
+                    // after the list update: clearing a selected entry there sets the ID to 0
+                    this.selectedCandidateID = Convert.ToInt32(prop.Value);
 
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(prop);
                     prop = null;
@@ -210,11 +210,11 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     if (string.IsNullOrEmpty(this.contactName))
                         contactName = OutlookController.GetContactNameFromID(Convert.ToInt32(prop.Value));
 
-                    this.selectedContactID = Convert.ToInt32(prop.Value);
                     UpdateContactList(
                         new string[1][] {
                             new string[2] { string.Format("{0}", "Adding to Contact "+ contactName +" (ID: " + prop.Value + ")"), "0" }
                         });
+                    this.selectedContactID = Convert.ToInt32(prop.Value);
 
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(prop);
                     prop = null;
@@ -297,18 +297,21 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     {
                         string appurl = access.ApplicationURL.ToLower();
                         bool nui = appurl.IndexOf("nui", StringComparison.OrdinalIgnoreCase) >= 0;
+                        // the entry's text tells whose ID its value is (see ParseAttachments)
+                        bool contact = item.DisplayText.EndsWith("Contact ID: " + item.Value + ".");
+                        bool job = item.DisplayText.EndsWith("JobOrder ID: " + item.Value + ".");
 
                         if (nui)
                         {
-                            appurl = appurl.Substring(0, appurl.IndexOf("login")) + "candidate/profile/";
-                            string candidateID = string.Format("{0}", item.Value);
-                            System.Diagnostics.Process.Start(appurl + candidateID);
+                            appurl = appurl.Substring(0, appurl.IndexOf("login")) + (contact ? "client/contact-profile/" : job ? "job-order/summary/" : "candidate/profile/");
+                            string profileID = string.Format("{0}", item.Value);
+                            System.Diagnostics.Process.Start(appurl + profileID);
                         }
                         else
                         {
-                            appurl = appurl.Substring(0, appurl.IndexOf("public")) + "modules/candidates/__candidatesummary.aspx?";
-                            string candidateID = "CandidateID=" + item.Value;
-                            System.Diagnostics.Process.Start(appurl + candidateID);
+                            appurl = appurl.Substring(0, appurl.IndexOf("public")) + (contact ? "modules/clients/__clientcontactsummary.aspx?" : job ? "modules/orders/_JobOrderSummary.aspx?fromPage=existingorder&JOFromDoc=true&" : "modules/candidates/__candidatesummary.aspx?");
+                            string profileID = (contact ? "ContactID=" : job ? "JobOrderID=" : "CandidateID=") + item.Value;
+                            System.Diagnostics.Process.Start(appurl + profileID);
                         }
                     }
                 }
@@ -317,7 +320,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         private void lstContacts_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.AddedItems.Count > 0)
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is ListBoxData)
             {
                 ListBoxData item = (ListBoxData)e.AddedItems[0];
                 this.selectedContactID = Convert.ToInt32(item.Value);
@@ -330,7 +333,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         private void lstJobs_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.AddedItems.Count > 0)
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is ListBoxData)
             {
                 ListBoxData item = (ListBoxData)e.AddedItems[0];
                 selectedJobID = Convert.ToInt32(item.Value);
@@ -368,7 +371,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         private void lstCandidates_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.AddedItems.Count > 0)
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is ListBoxData)
             {
                 ListBoxData item = (ListBoxData)e.AddedItems[0];
                 selectedCandidateID = Convert.ToInt32(item.Value);
