@@ -255,6 +255,19 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 UpdateDetailsListbox("Done!");
                 UpdateCloseButton(true);
             }
+            catch (Exception e)
+            {
+                LogFileEntry Error = new LogFileEntry();
+                Error.Date = DateTime.Now;
+                Error.ExceptionName = e.GetType().Name;
+                Error.ExceptionMessage = e.Message;
+                Error.StackTrace = e.StackTrace;
+                Error.CustomMessage = "Caused during ApointmentSync.SyncAppointment";
+                LogFile.WriteToLogFile(Error);
+
+                UpdateDetailsListbox("Sync failed.");
+                UpdateCloseButton(true);
+            }
             finally
             {
                 if (objRestAppointmentItems != null)
