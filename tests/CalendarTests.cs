@@ -142,6 +142,43 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.True(host.Service.Data.Schedules[0].Deleted);
         }
 
+        // BG6 and BG5 on a recurring schedule that ends by a date (a date without a time of day): added, then changed
+        [Theory]
+        [InlineData(1, false)]
+        [InlineData(2, true)]
+        public void OccurrencesOfAScheduleEndingByADateEndAtItsEndTime(int scheduleId, bool meetingRequest)
+        {
+            Mailbox mailbox = host.ResetAndSetUp();
+            Schedule schedule = host.Service.ChangeScheduleInRentarel(scheduleId, s =>
+            {
+                s.RecurrencePattern = Daily(true);
+                s.EndDate = s.StartDate.Date.AddDays(7);
+            });
+            Pull(meetingRequest);
+            Assert.Equal(schedule.EndTime.TimeOfDay, Scheduled(mailbox, scheduleId).Recurrence.EndTime.TimeOfDay);
+            Thread.Sleep(1000);
+            host.Service.ChangeScheduleInRentarel(scheduleId, s => { s.Location = "Room 7"; s.SendViaOutlook = meetingRequest; });
+            Pull(meetingRequest);
+            Assert.Equal("Room 7", Scheduled(mailbox, scheduleId).Location);
+            Assert.Equal(schedule.EndTime.TimeOfDay, Scheduled(mailbox, scheduleId).Recurrence.EndTime.TimeOfDay);
+        }
+
+        // BG6 and BG5 on a recurring schedule made single in Rentarel
+        [Theory]
+        [InlineData(1, false)]
+        [InlineData(2, true)]
+        public void ScheduleMadeSingleInRentarelStopsRecurring(int scheduleId, bool meetingRequest)
+        {
+            Mailbox mailbox = host.ResetAndSetUp();
+            host.Service.ChangeScheduleInRentarel(scheduleId, s => s.RecurrencePattern = Daily(false));
+            Pull(meetingRequest);
+            Assert.NotNull(Scheduled(mailbox, scheduleId).Recurrence);
+            Thread.Sleep(1000);
+            host.Service.ChangeScheduleInRentarel(scheduleId, s => { s.RecurrencePattern = new RecurrencePattern(); s.SendViaOutlook = meetingRequest; });
+            Pull(meetingRequest);
+            Assert.Null(Scheduled(mailbox, scheduleId).Recurrence);
+        }
+
         // BG6 on a change made on both sides
         [Theory]
         [InlineData(MSOServiceAccess.ConflictResolutionMode.DontSync, "Outlook room", "Rentarel room")]
@@ -234,6 +271,24 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             }
             item.Save();
             return item;
+        }
+
+        private static RecurrencePattern Daily(bool endByDate)
+        {
+            return new RecurrencePattern { Recurrence = true, DailyRecurrence = true, IntervalDays = 1, EndByDate = endByDate, NoEndDate = !endByDate };
+        }
+
+        // Rentarel's schedules into the calendar: pulled (BG6) or as meeting requests to send (BG5)
+        private static void Pull(bool meetingRequests)
+        {
+            if (meetingRequests)
+            {
+                OutlookController.RDOGetAppointmentsFromZALDAZOToSendViaOutlook();
+            }
+            else
+            {
+                OutlookController.RDOGetAppointmentsFromZALDAZO(DateTime.Now);
+            }
         }
 
         private RDOAppointmentItem Rdo(MailItemData item)

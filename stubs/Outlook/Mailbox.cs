@@ -30,7 +30,7 @@ namespace OutlookStandIn
     /// <summary>Outlook's and Redemption's errors are COMExceptions with MAPI codes.</summary>
     public static class MapiError
     {
-        public const int NotFound = unchecked((int)0x8004010F), Collision = unchecked((int)0x80040604),
+        public const int NotFound = unchecked((int)0x8004010F), Collision = unchecked((int)0x80040604), ObjectDeleted = unchecked((int)0x8004010A),
             TypeMismatch = unchecked((int)0x80020005), InvalidParameter = unchecked((int)0x80070057);
         public static COMException Make(int code, string message) => new COMException(message, code);
     }
@@ -705,6 +705,8 @@ namespace OutlookStandIn
         [JsonIgnore] public MailFolder Folder { get; private set; }
         /// <summary>True once saved into its folder.</summary>
         [JsonIgnore] public bool Stored { get; private set; }
+        /// <summary>True once removed for good (Delete): the message can no longer be read.</summary>
+        [JsonIgnore] public bool Deleted { get; private set; }
         [JsonIgnore] public Mailbox Mailbox => Folder?.Mailbox;
         [JsonIgnore] public object Sync => Folder?.Sync ?? this;
         [JsonIgnore] public bool IsAppointment => (MessageClass ?? "").StartsWith("IPM.Appointment", StringComparison.OrdinalIgnoreCase);
@@ -754,7 +756,7 @@ namespace OutlookStandIn
             {
                 was = Stored;
                 if (Stored) { Folder.ListFor(this).Remove(this); Mailbox?.Unindex(this); }
-                Stored = false;
+                Stored = false; Deleted = was;
             }
             if (was) Mailbox?.Changed();
         }

@@ -149,7 +149,8 @@ namespace RedemptionStandIn
         public DateTime SentOn { get => Data.SentOn ?? Mailbox.NoDate; set => Data.SentOn = value; }
         public DateTime ReceivedTime { get => Data.ReceivedTime ?? Mailbox.NoDate; set => Data.ReceivedTime = value; }
         public DateTime CreationTime => Data.CreationTime ?? Mailbox.NoDate;
-        public DateTime LastModificationTime => Data.LastModificationTime ?? Mailbox.NoDate;
+        public DateTime LastModificationTime => Data.Deleted ? throw MapiError.Make(MapiError.ObjectDeleted, "The message has been deleted.")
+            : Data.LastModificationTime ?? Mailbox.NoDate;
         public string ReceivedByEntryID { get => Data.ReceivedByEntryID ?? ""; set => Data.ReceivedByEntryID = value; }
         public string ReceivedByName { get => Data.ReceivedByName ?? ""; set => Data.ReceivedByName = value; }
         public string SenderName { get => Data.SenderName ?? ""; set => Data.SenderName = value; }
@@ -224,7 +225,12 @@ namespace RedemptionStandIn
         public RDOUserProperty Add(string Name, rdoUserPropertyType Type, object AddToFolderFields = null, object DisplayFormat = null) =>
             Wrap(item.AddUserProperty(Name, (int)Type));
         public RDOUserProperty Find(string Name) => Wrap(item.FindUserProperty(Name));
-        public void Remove(object Index) => item.RemoveUserProperty(Index is string name ? name : Com.At(item.GetUserProperties(), Index).Name);
+        /// <summary>Removes a user property by name or 1-based index; fails when there is no such property.</summary>
+        public void Remove(object Index)
+        {
+            if (!item.RemoveUserProperty(Index is string name ? name : Com.At(item.GetUserProperties(), Index).Name))
+                throw MapiError.Make(MapiError.NotFound, "No user property " + Index);
+        }
     }
 
     public sealed class RDOUserPropertyClass : StandInObject, RDOUserProperty

@@ -179,7 +179,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                                     if (scheduleItem.RecurrencePattern.EndByDate)
                                                     {
                                                         objRecurrencePattern.PatternEndDate = scheduleItem.EndDate;
-                                                        objRecurrencePattern.EndTime = scheduleItem.EndDate;
+                                                        objRecurrencePattern.EndTime = new DateTime(scheduleItem.StartDate.Year, scheduleItem.StartDate.Month, scheduleItem.StartDate.Day, scheduleItem.EndTime.Hour, scheduleItem.EndTime.Minute, scheduleItem.EndTime.Second);
                                                     }
 
                                                     objRecurrencePattern.PatternStartDate = new DateTime(scheduleItem.StartDate.Year, scheduleItem.StartDate.Month, scheduleItem.StartDate.Day, scheduleItem.StartTime.Hour, scheduleItem.StartTime.Minute, scheduleItem.StartTime.Second);
@@ -189,6 +189,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                                 }
                                                 else
                                                 {
+                                                    objRDOAppointmentItem.ClearRecurrencePattern();
                                                     objRDOAppointmentItem.End = new DateTime(scheduleItem.EndDate.Year, scheduleItem.EndDate.Month, scheduleItem.EndDate.Day, scheduleItem.EndTime.Hour, scheduleItem.EndTime.Minute, scheduleItem.EndTime.Second);
                                                 }
 
@@ -313,7 +314,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                                 if (scheduleItem.RecurrencePattern.EndByDate)
                                                 {
                                                     objRecurrencePattern.PatternEndDate = scheduleItem.EndDate;
-                                                    objRecurrencePattern.EndTime = scheduleItem.EndDate;
+                                                    objRecurrencePattern.EndTime = new DateTime(scheduleItem.StartDate.Year, scheduleItem.StartDate.Month, scheduleItem.StartDate.Day, scheduleItem.EndTime.Hour, scheduleItem.EndTime.Minute, scheduleItem.EndTime.Second);
                                                 }
 
                                                 objRecurrencePattern.PatternStartDate = new DateTime(scheduleItem.StartDate.Year, scheduleItem.StartDate.Month, scheduleItem.StartDate.Day, scheduleItem.StartTime.Hour, scheduleItem.StartTime.Minute, scheduleItem.StartTime.Second);

@@ -446,7 +446,6 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                             returncode = "4";
                             userPropSCHID.Delete();
 
-                            rdoUserProperties.Remove("ZALDAZOScheduleID");
                             propOriginalOutlookSchedule = rdoUserProperties.Add("ZALDAZODeletedSchedule", rdoUserPropertyType.olText,
                                 true, System.Reflection.Missing.Value);
 

@@ -245,7 +245,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                                             if (zaldazoSchedule.RecurrencePattern.EndByDate)
                                                             {
                                                                 rdoRecurrencePattern.PatternEndDate = zaldazoSchedule.EndDate;
-                                                                rdoRecurrencePattern.EndTime = zaldazoSchedule.EndDate;
+                                                                rdoRecurrencePattern.EndTime = new DateTime(zaldazoSchedule.StartDate.Year, zaldazoSchedule.StartDate.Month, zaldazoSchedule.StartDate.Day, zaldazoSchedule.EndTime.Hour, zaldazoSchedule.EndTime.Minute, zaldazoSchedule.EndTime.Second);
                                                             }
 
                                                             rdoRecurrencePattern.PatternStartDate = new DateTime(zaldazoSchedule.StartDate.Year, zaldazoSchedule.StartDate.Month, zaldazoSchedule.StartDate.Day, zaldazoSchedule.StartTime.Hour, zaldazoSchedule.StartTime.Minute, zaldazoSchedule.StartTime.Second);
@@ -255,6 +255,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                                         }
                                                         else
                                                         {
+                                                            rdoAppointmentItem.ClearRecurrencePattern();
+
                                                             //End
                                                             rdoAppointmentItem.End = new DateTime(zaldazoSchedule.EndDate.Year, zaldazoSchedule.EndDate.Month, zaldazoSchedule.EndDate.Day, zaldazoSchedule.EndTime.Hour, zaldazoSchedule.EndTime.Minute, zaldazoSchedule.EndTime.Second);
                                                         }
@@ -459,7 +461,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                                 if (zaldazoSchedule.RecurrencePattern.EndByDate)
                                                 {
                                                     rdoRecurrencePattern.PatternEndDate = zaldazoSchedule.EndDate;
-                                                    rdoRecurrencePattern.EndTime = zaldazoSchedule.EndDate;
+                                                    rdoRecurrencePattern.EndTime = new DateTime(zaldazoSchedule.StartDate.Year, zaldazoSchedule.StartDate.Month, zaldazoSchedule.StartDate.Day, zaldazoSchedule.EndTime.Hour, zaldazoSchedule.EndTime.Minute, zaldazoSchedule.EndTime.Second);
                                                 }
 
                                                 rdoRecurrencePattern.PatternStartDate = new DateTime(zaldazoSchedule.StartDate.Year, zaldazoSchedule.StartDate.Month, zaldazoSchedule.StartDate.Day, zaldazoSchedule.StartTime.Hour, zaldazoSchedule.StartTime.Minute, zaldazoSchedule.StartTime.Second);
@@ -513,18 +515,18 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                             rdoUserProperties = rdoAppointmentItem.UserProperties;
                                             rdoUserProperty = rdoUserProperties["ZALDAZOScheduleID"];
                                             rdoUserProperty.Delete();
-                                            rdoUserProperties.Remove("ZALDAZOScheduleID");
 
 
                                             Debug.WriteLine("Deleted calendar in Outlook. SID: {0}, Subject: {1}, ZALDAZO LMD: {2}, Outlook LMD {3}", new object[4] { zaldazoSchedule.ScheduleID.ToString(), zaldazoSchedule.Subject, zaldazoSchedule.ModifiedDate.ToString(), rdoAppointmentItem.LastModificationTime.ToUniversalTime().ToString() });
 
                                             rdoAppointmentItem.Save();
+                                            DateTime outlookItemLastModifyDate = rdoAppointmentItem.LastModificationTime.ToUniversalTime();
                                             rdoAppointmentItem.Delete();
 
                                             List<CalendarSyncResponse> responses = new List<CalendarSyncResponse>();
                                             CalendarSyncResponse resp = new CalendarSyncResponse();
                                             resp.ScheduleID = zaldazoSchedule.ScheduleID;
-                                            resp.OutlookLastModificationDate = rdoAppointmentItem.LastModificationTime.ToUniversalTime();
+                                            resp.OutlookLastModificationDate = outlookItemLastModifyDate;
                                             resp.ZALDAZOLastModificationDate = zaldazoSchedule.ZALDAZOLastModificationDate;
                                             resp.UserID = msoSvcAccess.ZaldazoUserID;
                                             resp.IsNew = false;
