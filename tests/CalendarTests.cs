@@ -220,40 +220,47 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.False(host.Service.Data.Schedules[1].SendViaOutlook);
         }
 
-        // The background pass (ThisAddIn.AutoSync) twice; the service is slow to answer the pass's first calendar call,
-        // so the first pass's own changes are made at least a second after the pass starts
+        // The background pass (ThisAddIn.AutoSync) twice; an appointment is changed while the first pass sends its
+        // updates (after the pass has read the calendar, a second after the pass starts)
         [Fact]
-        public void ASecondPassSendsOnlyWhatChangedAfterTheFirst()
+        public void ASecondPassSendsWhatChangedDuringTheFirst()
         {
             Mailbox mailbox = host.ResetAndSetUp();
+            MailItemData lunch = NewAppointment(mailbox, "Team lunch");
+            OutlookController.RDOSyncNewAppointments();
             MSOServiceAccess sa = new MSOServiceAccess();
             sa.DisableCalendarAutosync = false;
+            sa.CalendarLastSyncDate = DateTime.Now;
             sa.SaveChanges();
             sa.Close();
-            MailItemData lunch = NewAppointment(mailbox, "Team lunch");
+            Thread.Sleep(1000);
             NewAppointment(mailbox, "Call");
             MethodInfo pass = typeof(ThisAddIn).GetMethod("AutoSync", BindingFlags.Instance | BindingFlags.NonPublic);
-            host.Service.Log = new SlowFirstCalendarAnswer();
-            pass.Invoke(host.AddIn, null);
-            Thread.Sleep(1000);
-            lunch.Location = "Cafeteria";
-            lunch.Save();
-            StringWriter log = new StringWriter();
-            host.Service.Log = log;
+            host.Service.Log = new ChangeAtFirstUpdate(lunch);
             pass.Invoke(host.AddIn, null);
             host.Service.Log = null;
+            pass.Invoke(host.AddIn, null);
 
             Assert.Equal("Cafeteria", ScheduleOf(lunch).Location);
-            Assert.Single(log.ToString().Split('\n'), l => l.StartsWith("UpdateCalendarItem"));
         }
 
-        private sealed class SlowFirstCalendarAnswer : StringWriter
+        private sealed class ChangeAtFirstUpdate : StringWriter
         {
+            private MailItemData item;
+
+            public ChangeAtFirstUpdate(MailItemData item)
+            {
+                this.item = item;
+            }
+
             public override void WriteLine(string format, object arg0, object arg1)
             {
-                if ("GetZALDAZOMeetingRequestsToSendViaOutlook".Equals(arg0))
+                if (item != null && "UpdateCalendarItem".Equals(arg0))
                 {
                     Thread.Sleep(1000);
+                    item.Location = "Cafeteria";
+                    item.Save();
+                    item = null;
                 }
                 base.WriteLine(format, arg0, arg1);
             }

@@ -203,14 +203,16 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     }
                     if (!sa.DisableCalendarAutosync && !CalendarSyncInProcess)
                     {
+                        DateTime passStart = DateTime.Now;
                         OutlookController.RDOGetAppointmentsFromZALDAZOToSendViaOutlook();
                         OutlookController.RDOGetAppointmentsFromZALDAZO(sa.CalendarLastSyncDate);
                         OutlookController.RDOSyncNewAppointments();
                         OutlookController.RDOSyncUpdatedAppointments(sa.CalendarLastSyncDate);
 
-                        // Store the time of the pass over the settings as they are now (the settings window may have saved meanwhile)
+                        // Store the start of the pass (what changed during it is sent by the next pass) over the settings as
+                        // they are now (the settings window may have saved meanwhile)
                         MSOServiceAccess current = new MSOServiceAccess();
-                        current.CalendarLastSyncDate = DateTime.Now;
+                        current.CalendarLastSyncDate = passStart;
                         current.SaveChanges();
                         current.Close();
                     }
