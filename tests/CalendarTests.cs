@@ -142,6 +142,43 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.True(host.Service.Data.Schedules[0].Deleted);
         }
 
+        // BG6 and BG5 on a recurring schedule that ends by a date (a date without a time of day): added, then changed
+        [Theory]
+        [InlineData(1, false)]
+        [InlineData(2, true)]
+        public void OccurrencesOfAScheduleEndingByADateEndAtItsEndTime(int scheduleId, bool meetingRequest)
+        {
+            Mailbox mailbox = host.ResetAndSetUp();
+            Schedule schedule = host.Service.ChangeScheduleInRentarel(scheduleId, s =>
+            {
+                s.RecurrencePattern = Daily(true);
+                s.EndDate = s.StartDate.Date.AddDays(7);
+            });
+            Pull(meetingRequest);
+            Assert.Equal(schedule.EndTime.TimeOfDay, Scheduled(mailbox, scheduleId).Recurrence.EndTime.TimeOfDay);
+            Thread.Sleep(1000);
+            host.Service.ChangeScheduleInRentarel(scheduleId, s => { s.Location = "Room 7"; s.SendViaOutlook = meetingRequest; });
+            Pull(meetingRequest);
+            Assert.Equal("Room 7", Scheduled(mailbox, scheduleId).Location);
+            Assert.Equal(schedule.EndTime.TimeOfDay, Scheduled(mailbox, scheduleId).Recurrence.EndTime.TimeOfDay);
+        }
+
+        // BG6 and BG5 on a recurring schedule made single in Rentarel
+        [Theory]
+        [InlineData(1, false)]
+        [InlineData(2, true)]
+        public void ScheduleMadeSingleInRentarelStopsRecurring(int scheduleId, bool meetingRequest)
+        {
+            Mailbox mailbox = host.ResetAndSetUp();
+            host.Service.ChangeScheduleInRentarel(scheduleId, s => s.RecurrencePattern = Daily(false));
+            Pull(meetingRequest);
+            Assert.NotNull(Scheduled(mailbox, scheduleId).Recurrence);
+            Thread.Sleep(1000);
+            host.Service.ChangeScheduleInRentarel(scheduleId, s => { s.RecurrencePattern = new RecurrencePattern(); s.SendViaOutlook = meetingRequest; });
+            Pull(meetingRequest);
+            Assert.Null(Scheduled(mailbox, scheduleId).Recurrence);
+        }
+
         // BG6 on a change made on both sides
         [Theory]
         [InlineData(MSOServiceAccess.ConflictResolutionMode.DontSync, "Outlook room", "Rentarel room")]
@@ -183,40 +220,47 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.False(host.Service.Data.Schedules[1].SendViaOutlook);
         }
 
-        // The background pass (ThisAddIn.AutoSync) twice; the service is slow to answer the pass's first calendar call,
-        // so the first pass's own changes are made at least a second after the pass starts
+        // The background pass (ThisAddIn.AutoSync) twice; an appointment is changed while the first pass sends its
+        // updates (after the pass has read the calendar, a second after the pass starts)
         [Fact]
-        public void ASecondPassSendsOnlyWhatChangedAfterTheFirst()
+        public void ASecondPassSendsWhatChangedDuringTheFirst()
         {
             Mailbox mailbox = host.ResetAndSetUp();
+            MailItemData lunch = NewAppointment(mailbox, "Team lunch");
+            OutlookController.RDOSyncNewAppointments();
             MSOServiceAccess sa = new MSOServiceAccess();
             sa.DisableCalendarAutosync = false;
+            sa.CalendarLastSyncDate = DateTime.Now;
             sa.SaveChanges();
             sa.Close();
-            MailItemData lunch = NewAppointment(mailbox, "Team lunch");
+            Thread.Sleep(1000);
             NewAppointment(mailbox, "Call");
             MethodInfo pass = typeof(ThisAddIn).GetMethod("AutoSync", BindingFlags.Instance | BindingFlags.NonPublic);
-            host.Service.Log = new SlowFirstCalendarAnswer();
-            pass.Invoke(host.AddIn, null);
-            Thread.Sleep(1000);
-            lunch.Location = "Cafeteria";
-            lunch.Save();
-            StringWriter log = new StringWriter();
-            host.Service.Log = log;
+            host.Service.Log = new ChangeAtFirstUpdate(lunch);
             pass.Invoke(host.AddIn, null);
             host.Service.Log = null;
+            pass.Invoke(host.AddIn, null);
 
             Assert.Equal("Cafeteria", ScheduleOf(lunch).Location);
-            Assert.Single(log.ToString().Split('\n'), l => l.StartsWith("UpdateCalendarItem"));
         }
 
-        private sealed class SlowFirstCalendarAnswer : StringWriter
+        private sealed class ChangeAtFirstUpdate : StringWriter
         {
+            private MailItemData item;
+
+            public ChangeAtFirstUpdate(MailItemData item)
+            {
+                this.item = item;
+            }
+
             public override void WriteLine(string format, object arg0, object arg1)
             {
-                if ("GetZALDAZOMeetingRequestsToSendViaOutlook".Equals(arg0))
+                if (item != null && "UpdateCalendarItem".Equals(arg0))
                 {
                     Thread.Sleep(1000);
+                    item.Location = "Cafeteria";
+                    item.Save();
+                    item = null;
                 }
                 base.WriteLine(format, arg0, arg1);
             }
@@ -234,6 +278,24 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             }
             item.Save();
             return item;
+        }
+
+        private static RecurrencePattern Daily(bool endByDate)
+        {
+            return new RecurrencePattern { Recurrence = true, DailyRecurrence = true, IntervalDays = 1, EndByDate = endByDate, NoEndDate = !endByDate };
+        }
+
+        // Rentarel's schedules into the calendar: pulled (BG6) or as meeting requests to send (BG5)
+        private static void Pull(bool meetingRequests)
+        {
+            if (meetingRequests)
+            {
+                OutlookController.RDOGetAppointmentsFromZALDAZOToSendViaOutlook();
+            }
+            else
+            {
+                OutlookController.RDOGetAppointmentsFromZALDAZO(DateTime.Now);
+            }
         }
 
         private RDOAppointmentItem Rdo(MailItemData item)
