@@ -1090,13 +1090,13 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
                             int attachedMailCount = 0;
 
-                            try
+                            for (int i = 1; i <= sel.Count; i++)
                             {
-                                if (sel.Count == 1)
+                                try
                                 {
-                                    if (sel[1] is MailItem)
+                                    if (sel[i] is MailItem)
                                     {
-                                        mailItem = sel[1] as MailItem;
+                                        mailItem = sel[i] as MailItem;
                                         rdoSession = (RDOSession)System.Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("29AB7A12-B531-450E-8F7A-EA94C2F3C05F")));
                                         rdoSession.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
                                         rdoMail = rdoSession.GetMessageFromID(mailItem.EntryID);
@@ -1118,24 +1118,24 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                         attachedMailCount++;
                                     }
                                 }
-                            }
-                            finally
-                            {
-                                if (null != mailItem)
+                                finally
                                 {
-                                    Marshal.ReleaseComObject(mailItem);
-                                    mailItem = null;
-                                }
+                                    if (null != mailItem)
+                                    {
+                                        Marshal.ReleaseComObject(mailItem);
+                                        mailItem = null;
+                                    }
 
-                                if (null != rdoMail)
-                                {
-                                    Marshal.ReleaseComObject(rdoMail);
-                                    rdoMail = null;
-                                }
-                                if (null != rdoSession)
-                                {
-                                    Marshal.ReleaseComObject(rdoSession);
-                                    rdoSession = null;
+                                    if (null != rdoMail)
+                                    {
+                                        Marshal.ReleaseComObject(rdoMail);
+                                        rdoMail = null;
+                                    }
+                                    if (null != rdoSession)
+                                    {
+                                        Marshal.ReleaseComObject(rdoSession);
+                                        rdoSession = null;
+                                    }
                                 }
                             }
 
