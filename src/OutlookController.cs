@@ -74,7 +74,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                         }
                         else
                         {
-                            return null;
+                            continue;
                         }
                     }
                     else
@@ -257,7 +257,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         {
             try
             {
-                string filterString = @"@SQL=(http://schemas.microsoft.com/mapi/string/{00020329-0000-0000-C000-000000000046}/" + uniqueID + " IS NULL)";
+                string filterString = @"@SQL=(""http://schemas.microsoft.com/mapi/string/{00020329-0000-0000-C000-000000000046}/" + uniqueID + @""" IS NULL)";
 
                 Office.Items unprocessedItems = items.Restrict(filterString);
 

@@ -117,19 +117,23 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
         {
             Mailbox mailbox = host.ResetAndSetUp();
             MailItemData known = mailbox.AddReceivedMail(Carol, "Known");
+            known.AddRecipient("/o=Acme/ou=Exchange/cn=Recipients/cn=gone").AddressType = "EX";   // a deleted mailbox
+            known.Save();
             MailItemData unknown = mailbox.AddReceivedMail("stranger@nowhere.example", "Unknown");
+            Assert.Equal(2, OutlookController.GetUnprocessedItems(OlInbox(), "ZaldazoDemo7f3a").Count);
 
             OutlookController.CategorizeAndSyncNewEmails();
             Assert.Equal("Rentarel Client Contact", known.Categories);
             Assert.Equal("1", known.GetUserProperty("ZALDAZO.ContactID"));
             var stored = host.Service.Data.Emails.Single(e => e.ReceivedBy == Carol);
             Assert.Equal(stored.MailItemID + ";301", known.GetUserProperty("MailItemID"));
+            Assert.Equal(AddInHost.Username, stored.MailTo);
             Assert.Equal("1", unknown.GetUserProperty("ZaldazoDemo7f3a"));
             Assert.Null(unknown.GetUserProperty("MailItemID"));
 
             // the same through the folder-set form (the twin of the full sync's chunks)
             MailItemData next = mailbox.AddReceivedMail(Jane, "Next");
-            Items items = host.Outlook.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items;
+            Items items = OlInbox();
             OutlookController.CategorizeAndSyncEmailSet(items, 1, items.Count + 1);
             Assert.Equal("1", next.GetUserProperty("ZALDAZO.CandidateID"));
             Assert.Equal(new[] { "Known", "Next" }, host.Service.Data.Emails.Where(e => !e.SentItem).Select(e => e.Subject));
@@ -166,6 +170,11 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
         private RDOItems Inbox()
         {
             return Session().GetDefaultFolder(rdoDefaultFolders.olFolderInbox).Items;
+        }
+
+        private Items OlInbox()
+        {
+            return host.Outlook.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items;
         }
 
         private RDOMail Rdo(MailItemData data)

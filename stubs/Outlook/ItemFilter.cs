@@ -1,8 +1,9 @@
 // Stand-in for the filter engine of Outlook's Items.Restrict/Find and Redemption's RDOItems.Restrict/Find,
 // written for running the Rentarel ZALDAZO add-in here; not the real library. It evaluates the Jet and DASL
 // filter forms: [Field] or Field or "dasl-name" compared with = <> < > <= >= like ci_startswith
-// ci_phrasematch, IS [NOT] NULL, joined by and / or / not and parentheses; an "@SQL=" prefix is accepted
-// (its property names may be unquoted). Dates are compared in local time.
+// ci_phrasematch, IS [NOT] NULL, joined by and / or / not and parentheses; an "@SQL=" prefix is accepted.
+// Outlook's own filters are stricter: a Jet filter names a property only as [Field], a DASL filter
+// ("@SQL=" prefix) only as "name". Dates are compared in local time.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,27 +18,29 @@ namespace OutlookStandIn
         enum K { Name, Literal, Op, Word, LParen, RParen, End }
         struct Tok { public K Kind; public string Text; public override string ToString() => Kind + ":" + Text; }
 
-        /// <summary>Compiles a filter; throws COMException (invalid parameter) when it cannot be parsed.</summary>
-        public static Func<MailItemData, bool> Parse(string filter)
+        /// <summary>Compiles a filter (outlook: in Outlook's stricter form); throws COMException (invalid parameter) when it cannot be parsed.</summary>
+        public static Func<MailItemData, bool> Parse(string filter, bool outlook = false)
         {
             string f = (filter ?? "").Trim();
-            if (f.StartsWith("@SQL=", StringComparison.OrdinalIgnoreCase)) f = f.Substring(5);
-            var toks = Lex(f, filter);
+            bool sql = f.StartsWith("@SQL=", StringComparison.OrdinalIgnoreCase);
+            if (sql) f = f.Substring(5);
+            var toks = Lex(f, filter, outlook ? (sql ? '"' : '[') : '\0');
             int pos = 0;
             var e = Or(toks, ref pos, filter);
             if (toks[pos].Kind != K.End) throw Bad(filter, "unexpected '" + toks[pos].Text + "'");
             return e;
         }
 
-        public static List<MailItemData> Apply(IEnumerable<MailItemData> items, string filter)
+        public static List<MailItemData> Apply(IEnumerable<MailItemData> items, string filter, bool outlook = false)
         {
-            var p = Parse(filter);
+            var p = Parse(filter, outlook);
             return items.Where(p).ToList();
         }
 
         static Exception Bad(string filter, string why) => MapiError.Make(MapiError.InvalidParameter, "Cannot parse condition \"" + filter + "\": " + why + ".");
 
-        static List<Tok> Lex(string s, string filter)
+        /// <summary>nameQuote: when not '\0', the only quote that makes a property name; other names and plain words then lex as values.</summary>
+        static List<Tok> Lex(string s, string filter, char nameQuote)
         {
             var r = new List<Tok>();
             int i = 0;
@@ -53,7 +56,7 @@ namespace OutlookStandIn
                     char close = c == '"' ? '"' : ']';
                     int end = s.IndexOf(close, i + 1);
                     if (end < 0) throw Bad(filter, "unclosed " + c);
-                    r.Add(new Tok { Kind = K.Name, Text = s.Substring(i + 1, end - i - 1) }); i = end + 1;
+                    r.Add(new Tok { Kind = nameQuote == '\0' || c == nameQuote ? K.Name : K.Literal, Text = s.Substring(i + 1, end - i - 1) }); i = end + 1;
                 }
                 else if (c == '\'')
                 {
@@ -76,10 +79,14 @@ namespace OutlookStandIn
                 {
                     int st = i;
                     while (i < s.Length && !char.IsWhiteSpace(s[i]) && "()=<>'\"".IndexOf(s[i]) < 0) i++;
-                    r.Add(new Tok { Kind = K.Word, Text = s.Substring(st, i - st) });
+                    string w = s.Substring(st, i - st);
+                    bool keyword = Keywords.Contains(w.ToLowerInvariant());
+                    r.Add(new Tok { Kind = nameQuote == '\0' || keyword ? K.Word : K.Literal, Text = w });
                 }
             }
         }
+
+        static readonly string[] Keywords = { "and", "or", "not", "is", "null", "like", "ci_startswith", "ci_phrasematch" };
 
         static bool IsWord(Tok t, string w) => t.Kind == K.Word && t.Text.Equals(w, StringComparison.OrdinalIgnoreCase);
 

@@ -168,8 +168,8 @@ namespace OutlookStandIn
             ? Ol.Item(List().FirstOrDefault(i => string.Equals(i.Subject, subject, StringComparison.OrdinalIgnoreCase)))
             : Ol.Item(snapshot != null ? Com.At(snapshot, Index) : folder.ItemAt(Convert.ToInt32(Index)));
         public dynamic Add(object Type = null) => Ol.Item(folder.CreateItem(Ol.ItemClass(Type, folder)));
-        public Items Restrict(string Filter) => new OlItems(folder, ItemFilter.Apply(List(), Filter));
-        public dynamic Find(string Filter) => Ol.Item(List().FirstOrDefault(ItemFilter.Parse(Filter)));
+        public Items Restrict(string Filter) => new OlItems(folder, ItemFilter.Apply(List(), Filter, true));
+        public dynamic Find(string Filter) => Ol.Item(List().FirstOrDefault(ItemFilter.Parse(Filter, true)));
         public IEnumerator GetEnumerator() => List().Select(Ol.Item).GetEnumerator();
     }
 
@@ -321,7 +321,8 @@ namespace OutlookStandIn
         public OlAddressEntryUserType AddressEntryUserType =>
             Data.IsExchange ? OlAddressEntryUserType.olExchangeUserAddressEntry : OlAddressEntryUserType.olSmtpAddressEntry;
         public PropertyAccessor PropertyAccessor => new OlPropertyAccessor(Data);
-        public ExchangeUser GetExchangeUser() => Data.IsExchange ? this : null;
+        /// <summary>Null for an Exchange entry whose SMTP address is not known: it is not in the directory (e.g. a deleted mailbox).</summary>
+        public ExchangeUser GetExchangeUser() => Data.IsExchange && !string.IsNullOrEmpty(Data.SmtpAddress) ? this : null;
         public string PrimarySmtpAddress => Data.Smtp;
     }
 
