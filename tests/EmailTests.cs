@@ -140,6 +140,25 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
         }
 
         [Fact]
+        public void MailIsLeftUnprocessedWhenTheCategoryServiceFails()
+        {
+            Mailbox mailbox = host.ResetAndSetUp();
+            MailItemData mail = mailbox.AddReceivedMail(Jane, "While offline");
+            SetServiceUrl("http://127.0.0.1:1/WebServices/MSOutlookService753.asmx");
+            Items items = OlInbox();
+            OutlookController.CategorizeAndSyncEmailSet(items, 1, items.Count + 1);
+            Assert.Null(mail.GetUserProperty("ZaldazoDemo7f3a"));
+            RDOItems rdoItems = Inbox();
+            OutlookController.RDOCategorizeAndSyncEmailSet(rdoItems, 1, rdoItems.Count + 1);
+            Assert.Null(mail.GetUserProperty("ZaldazoDemo7f3a"));
+
+            // the next auto-sync pass, with the service back, syncs it
+            SetServiceUrl(host.Service.ServiceUrl);
+            OutlookController.CategorizeAndSyncNewEmails();
+            Assert.Single(host.Service.Data.Emails, e => e.Subject == "While offline");
+        }
+
+        [Fact]
         public void SentMailIsCategorizedByItsRecipients()
         {
             Mailbox mailbox = host.ResetAndSetUp();
@@ -180,6 +199,14 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
         private RDOMail Rdo(MailItemData data)
         {
             return Session().GetMessageFromID(data.EntryID);
+        }
+
+        private static void SetServiceUrl(string url)
+        {
+            MSOServiceAccess sa = new MSOServiceAccess();
+            sa.ServiceURL = url;
+            sa.SaveChanges();
+            sa.Close();
         }
 
         private static void SetSyncPrivateEmails(bool sync)

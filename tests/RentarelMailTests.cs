@@ -74,5 +74,22 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Equal("1001;302", sent.GetUserProperty("MailItemID"));
             Assert.True(sent.Sent);
         }
+
+        [Fact]
+        public void AMailThatCannotBeBuiltIsLeftForTheNextPassAndTheOthersAreAcknowledged()
+        {
+            Mailbox mailbox = host.ResetAndSetUp();
+            MailAttachment broken = new MailAttachment { AttachmentName = "broken.txt", AttachmentBase64 = "not base64" };
+            host.Service.Data.SentEmails.Add(new QueuedEmail { MailItemID = 1003, UserID = 7, Subject = "Broken", MailTo = "dan@globex.example", Attachments = { broken } });
+            host.Service.Data.EmailsToSend.Add(new QueuedEmail { MailItemID = 1004, UserID = 7, Subject = "Broken", MailTo = "dan@globex.example", Attachments = { broken } });
+
+            OutlookController.GetSentEmailsFromZALDAZOAsync().Wait();
+            Assert.Equal("0", OutlookController.RDOGetEmailsFromZALDAZOToSendViaOutlook());
+
+            Assert.Equal(new[] { true, false }, host.Service.Data.SentEmails.Select(m => m.Acknowledged));
+            Assert.Equal(new[] { true, false }, host.Service.Data.EmailsToSend.Select(m => m.Acknowledged));
+            Assert.Equal(new[] { "Your application", "Interview confirmation" }, mailbox.SentItems.GetItems().Select(m => m.Subject));
+            Assert.Empty(mailbox.GetDefaultFolder(4).GetItems());
+        }
     }
 }

@@ -96,6 +96,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     catch (Exception)
                     {
                         Debug.WriteLine("ERROR");
+                        return;
                     }
 
                     for (idx = startIndex; idx < endIndex; idx++)
@@ -728,6 +729,10 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
                                         jmiMailItemIDs.Add(jmi.MailItemID);
 
+                                    }
+                                    catch (Exception e)
+                                    {
+                                        Debug.WriteLine(e.Message);
                                     }
                                     finally
                                     {

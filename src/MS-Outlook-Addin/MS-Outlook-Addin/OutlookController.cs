@@ -628,6 +628,16 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                         objRDOMail.Send();
                                         outlookSentMailItems.Add(mailItem.MailItemID);
                                     }
+                                    catch (System.Exception exp)
+                                    {
+                                        LogFileEntry entryLog = new LogFileEntry();
+                                        entryLog.Date = System.DateTime.Now;
+                                        entryLog.ExceptionName = exp.GetType().Name;
+                                        entryLog.ExceptionMessage = exp.Message;
+                                        entryLog.StackTrace = exp.StackTrace;
+                                        entryLog.CustomMessage = "Caused during OutlookController.RDOGetEmailsFromZALDAZOToSendViaOutlook";
+                                        LogFile.WriteToLogFile(entryLog);
+                                    }
                                     finally
                                     {
                                         if (objRecipient != null)

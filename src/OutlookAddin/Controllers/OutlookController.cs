@@ -456,6 +456,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                         }
                         loggger.CustomMessage = "Caused during OutlookController.RDOCategorizeAndSyncEmailSet categorization";
                         LogFile.WriteToLogFile(loggger);
+                        return;
                     }
 
                     for (int i = startIndex; i < endIndex; i++)
