@@ -117,22 +117,45 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
         {
             Mailbox mailbox = host.ResetAndSetUp();
             MailItemData known = mailbox.AddReceivedMail(Carol, "Known");
+            known.AddRecipient("/o=Acme/ou=Exchange/cn=Recipients/cn=gone").AddressType = "EX";   // a deleted mailbox
+            known.Save();
             MailItemData unknown = mailbox.AddReceivedMail("stranger@nowhere.example", "Unknown");
+            Assert.Equal(2, OutlookController.GetUnprocessedItems(OlInbox(), "ZaldazoDemo7f3a").Count);
 
             OutlookController.CategorizeAndSyncNewEmails();
             Assert.Equal("Rentarel Client Contact", known.Categories);
             Assert.Equal("1", known.GetUserProperty("ZALDAZO.ContactID"));
             var stored = host.Service.Data.Emails.Single(e => e.ReceivedBy == Carol);
             Assert.Equal(stored.MailItemID + ";301", known.GetUserProperty("MailItemID"));
+            Assert.Equal(AddInHost.Username, stored.MailTo);
             Assert.Equal("1", unknown.GetUserProperty("ZaldazoDemo7f3a"));
             Assert.Null(unknown.GetUserProperty("MailItemID"));
 
             // the same through the folder-set form (the twin of the full sync's chunks)
             MailItemData next = mailbox.AddReceivedMail(Jane, "Next");
-            Items items = host.Outlook.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items;
+            Items items = OlInbox();
             OutlookController.CategorizeAndSyncEmailSet(items, 1, items.Count + 1);
             Assert.Equal("1", next.GetUserProperty("ZALDAZO.CandidateID"));
             Assert.Equal(new[] { "Known", "Next" }, host.Service.Data.Emails.Where(e => !e.SentItem).Select(e => e.Subject));
+        }
+
+        [Fact]
+        public void MailIsLeftUnprocessedWhenTheCategoryServiceFails()
+        {
+            Mailbox mailbox = host.ResetAndSetUp();
+            MailItemData mail = mailbox.AddReceivedMail(Jane, "While offline");
+            SetServiceUrl("http://127.0.0.1:1/WebServices/MSOutlookService753.asmx");
+            Items items = OlInbox();
+            OutlookController.CategorizeAndSyncEmailSet(items, 1, items.Count + 1);
+            Assert.Null(mail.GetUserProperty("ZaldazoDemo7f3a"));
+            RDOItems rdoItems = Inbox();
+            OutlookController.RDOCategorizeAndSyncEmailSet(rdoItems, 1, rdoItems.Count + 1);
+            Assert.Null(mail.GetUserProperty("ZaldazoDemo7f3a"));
+
+            // the next auto-sync pass, with the service back, syncs it
+            SetServiceUrl(host.Service.ServiceUrl);
+            OutlookController.CategorizeAndSyncNewEmails();
+            Assert.Single(host.Service.Data.Emails, e => e.Subject == "While offline");
         }
 
         [Fact]
@@ -168,9 +191,22 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             return Session().GetDefaultFolder(rdoDefaultFolders.olFolderInbox).Items;
         }
 
+        private Items OlInbox()
+        {
+            return host.Outlook.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items;
+        }
+
         private RDOMail Rdo(MailItemData data)
         {
             return Session().GetMessageFromID(data.EntryID);
+        }
+
+        private static void SetServiceUrl(string url)
+        {
+            MSOServiceAccess sa = new MSOServiceAccess();
+            sa.ServiceURL = url;
+            sa.SaveChanges();
+            sa.Close();
         }
 
         private static void SetSyncPrivateEmails(bool sync)
