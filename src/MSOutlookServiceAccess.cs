@@ -72,7 +72,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
             set
             {
-                zaldazo_userid = Convert.ToInt32(value);
+                zaldazo_userid = value;
             }
         }
 
@@ -720,7 +720,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         {
             if (ms_folder == null)
             {
-                ms_folder = (Redemption.RDOFolder)folders.Add(FOLDER_NAME, System.Reflection.Missing.Value);
+                ms_folder = folders.Add(FOLDER_NAME, System.Reflection.Missing.Value);
                 ms_folder["http://schemas.microsoft.com/mapi/proptag/0x10F4000B"] = true;
                 ms_folder.Save();
             }
@@ -729,7 +729,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             {
                 if (ms_mail == null)
                 {
-                    ms_mail = (Redemption.RDOMail)ms_folder.Items.Add("IPM.Note");
+                    ms_mail = ms_folder.Items.Add("IPM.Note");
                     ms_mail.Subject = SUBJECT_NAME;
                     ms_mail.Save();
                 }
@@ -915,7 +915,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         {
             if (ms_folder == null)
             {
-                ms_folder = (Redemption.RDOFolder)folders.Add(FOLDER_NAME, System.Reflection.Missing.Value);
+                ms_folder = folders.Add(FOLDER_NAME, System.Reflection.Missing.Value);
                 ms_folder["http://schemas.microsoft.com/mapi/proptag/0x10F4000B"] = true;
                 ms_folder.Save();
             }
@@ -924,7 +924,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             {
                 if (ms_mail == null)
                 {
-                    ms_mail = (Redemption.RDOMail)ms_folder.Items.Add("IPM.Note");
+                    ms_mail = ms_folder.Items.Add("IPM.Note");
                     ms_mail.Subject = SUBJECT_NAME;
                     ms_mail.Save();
                 }

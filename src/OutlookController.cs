@@ -1396,8 +1396,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         }
         public static string SyncEmail(Microsoft.Office.Interop.Outlook.MailItem mail, bool syncAttachments)
         {
-            int[] AP = new int[0];
-            return SyncEmail(mail, syncAttachments, AP, AP);
+            int[] emptyIntArr = new int[0];
+            return SyncEmail(mail, syncAttachments, emptyIntArr, emptyIntArr);
         }
         private static string GetAttachmentTempPath(string folder, string fileName)
         {
@@ -1454,10 +1454,10 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     var addresses = GetRecipientsSMTPAddresses(mail.Recipients);
                     DateTime sentDT = (mail.ReceivedTime).ToUniversalTime();
 
-                    string devEmail = string.Empty;
+                    string messageID = string.Empty;
 
                     var resultSync = svcClient.Service.SyncEmail(svcClient.ZaldazoUserID, blnSent, sentDT, sender, addresses[0], addresses[1],
-                                                                    addresses[2], mail.HTMLBody, mail.Subject, addToCandidateIDs, addToContactIDs, devEmail);
+                                                                    addresses[2], mail.HTMLBody, mail.Subject, addToCandidateIDs, addToContactIDs, messageID);
                     idEmail = resultSync;
 
                     if (!string.IsNullOrEmpty(resultSync))
@@ -1735,7 +1735,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                 {
                                     try
                                     {
-                                        rdoNewMail = rdoMailItems.Add("IPM.Note") as Redemption.RDOMail;
+                                        rdoNewMail = rdoMailItems.Add("IPM.Note");
 
                                         rdoNewMail.Subject = jmi.Subject;
                                         rdoNewMail.BodyFormat = (int)Microsoft.Office.Interop.Outlook.OlBodyFormat.olFormatHTML;
@@ -2644,7 +2644,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 {
                     MSOServiceAccess sa = new MSOServiceAccess();
 
-                    rdoUserProperties = (RDOUserProperties)ra.UserProperties;
+                    rdoUserProperties = ra.UserProperties;
 
                     userPropSCHID = rdoUserProperties["ZALDAZOScheduleID"];
 
@@ -2663,7 +2663,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                         string description = "";
                         string textdescription = "";
                         int reminderMins = 0;
-                        int importanceId = -1;
+                        int busyStatus = -1;
                         bool isSchedMeeting = false;
 
                         if (!string.IsNullOrEmpty(ra.Body))
@@ -2680,7 +2680,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                             reminderMins = ra.ReminderMinutesBeforeStart;
                         }
 
-                        importanceId = (int)ra.BusyStatus;
+                        busyStatus = (int)ra.BusyStatus;
                         if (ra.MeetingStatus == rdoMeetingStatus.olMeeting)
                         {
                             isSchedMeeting = true;
@@ -2704,7 +2704,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                         CURAschedItemDetails.BodyText = textdescription;
                         CURAschedItemDetails.Reminder = reminderMins;
 
-                        switch (importanceId)
+                        switch (busyStatus)
                         {
                             case 0:
                                 CURAschedItemDetails.ShowAsID = 1;
@@ -2845,7 +2845,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                             string description = "";
                             string textdescription = "";
                             int reminderMins = 0;
-                            int importanceId = -1;
+                            int busyStatus = -1;
                             bool isSchedMeeting = false;
 
                             if (!string.IsNullOrEmpty(ra.Body))
@@ -2862,7 +2862,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                 reminderMins = ra.ReminderMinutesBeforeStart;
                             }
 
-                            importanceId = (int)ra.BusyStatus;
+                            busyStatus = (int)ra.BusyStatus;
 
                             propOriginalOutlookSchedule = rdoUserProperties["ZALDAZOOriginalOutlookSchedule"];
 
@@ -2897,7 +2897,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                             CURAschedItemDetails.Reminder = reminderMins;
                             CURAschedItemDetails.ScheduleID = Convert.ToInt32(CURAscheduleid);
 
-                            switch (importanceId)
+                            switch (busyStatus)
                             {
                                 case 0:
                                     CURAschedItemDetails.ShowAsID = 1;
@@ -3196,11 +3196,11 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                             {
                                                 DateTime existingLastModifyDate = rdoModifiedProp.Value;
                                                 double lastModDateDiff = (rdoAppointmentItem.LastModificationTime.ToUniversalTime() - zaldazoSchedule.OutlookLastModificationDate).TotalSeconds;
-                                                double zaldazoLastModDate = (zaldazoSchedule.ZALDAZOLastModificationDate - existingLastModifyDate).TotalSeconds;
+                                                double zaldazoLastModDateDiff = (zaldazoSchedule.ZALDAZOLastModificationDate - existingLastModifyDate).TotalSeconds;
 
                                                 bool IsCurrentUpdate = false;
                                                 bool IsOutlookUpdateOnly = false;
-                                                if (zaldazoLastModDate > lastModDateDiff && lastModDateDiff == 0)
+                                                if (zaldazoLastModDateDiff > lastModDateDiff && lastModDateDiff == 0)
                                                 {
                                                     IsCurrentUpdate = true;
                                                 }
@@ -3535,7 +3535,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
                                             //Sender
                                             string xEntryId = rdoOutlookAddressBook.CreateOneOffEntryID(zaldazoSchedule.SenderName, "SMTP", zaldazoSchedule.SenderEmail, false, true);
-                                            rdoAppointmentItem.Sender = (RDOAddressEntry)rdoSession.GetAddressEntryFromID(xEntryId);
+                                            rdoAppointmentItem.Sender = rdoSession.GetAddressEntryFromID(xEntryId);
                                             rdoAppointmentItem.Sent = true;
                                             rdoAppointmentItem.SentOn = zaldazoSchedule.EnteredDate;
 
@@ -4214,10 +4214,10 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                
                 objSession = new RDOSession();
                 objSession.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
-                objFolder = (RDOFolder)objSession.GetDefaultFolder(Redemption.rdoDefaultFolders.olFolderCalendar);
-                objCalendarItems = (RDOItems)objFolder.Items;
+                objFolder = objSession.GetDefaultFolder(Redemption.rdoDefaultFolders.olFolderCalendar);
+                objCalendarItems = objFolder.Items;
                 
-                objAddressBook = (RDOAddressBook)objSession.AddressBook;
+                objAddressBook = objSession.AddressBook;
                 
                 for (; iteration < 10; iteration++)
                 {
@@ -4245,7 +4245,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                     {
                                         string strFilter = "\"http://schemas.microsoft.com/mapi/string/{00020329-0000-0000-C000-000000000046}/ZALDAZOScheduleID\" like '@scheduleid' ";
                                         strFilter = strFilter.Replace("@scheduleid", scheduleItem.ScheduleID.ToString());
-                                        objRDOMail = (RDOMail)objCalendarItems.Find(strFilter);
+                                        objRDOMail = objCalendarItems.Find(strFilter);
 
                                         // if schedule item exists then update otherwise add a new one
                                         if (objRDOMail != null)
@@ -4319,10 +4319,9 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                                 }
                                                 objRecipients.Clear();
 
-                                                foreach (var objRecipientE in scheduleItem.Recipients)
+                                                foreach (ZALDAZOScheduleRecipient scheduleRecipient in scheduleItem.Recipients)
                                                 {
 
-                                                    ZALDAZOScheduleRecipient scheduleRecipient = objRecipientE as ZALDAZOScheduleRecipient;
                                                     recipientEmailList.Add(scheduleRecipient.EmailAddress);
                                                 }
 
@@ -4463,11 +4462,10 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                             }
 
                                             objRecipients = objRDOAppointmentItem.Recipients;
-                                            foreach (var objRecipientE in scheduleItem.Recipients)
+                                            foreach (ZALDAZOScheduleRecipient scheduleRecipient in scheduleItem.Recipients)
                                             {
 
                                                 objRecipient = null;
-                                                ZALDAZOScheduleRecipient scheduleRecipient = objRecipientE as ZALDAZOScheduleRecipient;
                                                 objRecipient = objRecipients.Add(scheduleRecipient.EmailAddress);
                                                 objRecipient.Type = (int)rdoRecipientType.olTo;
                                                 objRecipient.Resolve();
@@ -4670,8 +4668,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             {
                 RDOSession objSession = new RDOSession();
                 objSession.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
-                RDOFolder objOutboxFolder = (RDOFolder)objSession.GetDefaultFolder(Redemption.rdoDefaultFolders.olFolderOutbox);
-                RDOItems objOutboxItems = (RDOItems)objOutboxFolder.Items;
+                RDOFolder objOutboxFolder = objSession.GetDefaultFolder(Redemption.rdoDefaultFolders.olFolderOutbox);
+                RDOItems objOutboxItems = objOutboxFolder.Items;
                 RDOAddressEntry objCurrentUser = objSession.CurrentUser;
 
                 RDOMail objRDOMail = null;
@@ -4742,9 +4740,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                         {
                                             objRDOAttachments = objRDOMail.Attachments;
 
-                                            foreach (var aBase64attachment in mailItem.Attachments)
+                                            foreach (ZALDAZOMailAttachment attachmentItem in mailItem.Attachments)
                                             {
-                                                ZALDAZOMailAttachment attachmentItem = (ZALDAZOMailAttachment)aBase64attachment;
 
                                                 byte[] fileBytes = Convert.FromBase64String(attachmentItem.AttachmentBase64);
 
@@ -4919,10 +4916,10 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             RDOFolder objFolder;
 
 
-            objFolder = (RDOFolder)objSession.GetDefaultFolder(Redemption.rdoDefaultFolders.olFolderOutbox);
+            objFolder = objSession.GetDefaultFolder(Redemption.rdoDefaultFolders.olFolderOutbox);
 
 
-            objMail = (RDOMail)objFolder.Items.Add();
+            objMail = objFolder.Items.Add();
 
             objMail.Recipients.Add("test.recipient@mail.example").Type = (int)rdoRecipientType.olTo;
             objMail.Subject = "Test email sent via Redemption";
@@ -4952,7 +4949,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
         public static string GetSenderSMTPAddress(MailItem mail)
         {
-            string PR_SMPT_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
+            string PR_SMTP_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
 
             if (mail == null)
             {
@@ -4979,7 +4976,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     }
                     else
                     {
-                        return sender.PropertyAccessor.GetProperty(PR_SMPT_ADDRESS) as string;
+                        return sender.PropertyAccessor.GetProperty(PR_SMTP_ADDRESS) as string;
                     }
                 }
                 else
@@ -5000,14 +4997,14 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         {
             if (mail != null)
             {
-                Redemption.RDOSession RDOSession = null;
+                Redemption.RDOSession rdoSession = null;
                 RDOUserProperty prop = null;
                 RDOUserProperties userProperties = null;
 
                 try
                 {
 
-                    RDOSession = new Redemption.RDOSession()
+                    rdoSession = new Redemption.RDOSession()
                     {
                         MAPIOBJECT = Globals.ThisAddIn.MAPIObject
                     };
@@ -5187,10 +5184,10 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                         prop = null;
                     }
 
-                    if (RDOSession != null)
+                    if (rdoSession != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(RDOSession);
-                        RDOSession = null;
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoSession);
+                        rdoSession = null;
                     }
                 }
             }
@@ -5444,9 +5441,9 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                             if (RDOIsMailCategorized(mail) && (serv.SyncPrivateEmails || mail.Sensitivity != (int)Microsoft.Office.Interop.Outlook.OlSensitivity.olPrivate))
                             {
 
-                                string createSyncEmailErrorMessage = RDOSyncEmail(mail, false);
+                                string resultSyncEmail = RDOSyncEmail(mail, false);
 
-                                if (createSyncEmailErrorMessage == "1" || createSyncEmailErrorMessage == "2")
+                                if (resultSyncEmail == "1" || resultSyncEmail == "2")
                                 {
                                     var props = mail.UserProperties;
                                     var prop = props[serv.UniqueID];
@@ -5579,7 +5576,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                         {
                                             // Clear recip and rdoMail prior to assigning new values
                                             rdoMail = null;
-                                            rdoMail = (RDOMail)rdoUnprocessedItems[x];
+                                            rdoMail = rdoUnprocessedItems[x];
                                             Debug.WriteLine(rdoMail.Subject);
                                             Debug.WriteLine(rdoMail.MessageClass);
 
@@ -5756,7 +5753,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                 {
                                     // Clear recip and rdoMail prior to assigning new values
                                     rdoMail = null;
-                                    rdoMail = (RDOMail)rdoUnprocessedItems[x];
+                                    rdoMail = rdoUnprocessedItems[x];
                                     Debug.WriteLine(rdoMail.Subject);
                                     Debug.WriteLine(rdoMail.MessageClass);
 
@@ -6690,11 +6687,11 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         }
         public static async Task<string> ParseAttachmentAsync(Attachment attachment, int attachToJobOrderID, int attachToHotListID)
         {
-            string attachmentFile = null;
+            string result = null;
 
-            await Task.Run(() => attachmentFile = ParseAttachment(attachment, attachToJobOrderID, attachToHotListID));
+            await Task.Run(() => result = ParseAttachment(attachment, attachToJobOrderID, attachToHotListID));
 
-            return attachmentFile;
+            return result;
         }
         public static async Task<string> SyncEmailAsync(MailItem mail, bool syncAttachments)
         {
