@@ -23,7 +23,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 InitializeComponent();
 
                 closeWindow = false;
-                this.Closing += SetupCredentials_Closing;
+                this.Closing += AddinSettings_Closing;
 
                 MSOServiceAccess svcAccess = new MSOServiceAccess();
                 this.txtAppUrl.Text = svcAccess.ApplicationURL;
@@ -236,7 +236,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        private void SetupCredentials_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void AddinSettings_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
         }
 

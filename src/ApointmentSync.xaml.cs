@@ -33,7 +33,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 cancelled = false;
                 UpdateCloseButton(false);
 
-                this.Closed += UserControl4_Closed;
+                this.Closed += ApointmentSync_Closed;
 
                 Task.Run(() => SyncAppointment());
             }
@@ -62,7 +62,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        private void UserControl4_Closed(object sender, EventArgs e)
+        private void ApointmentSync_Closed(object sender, EventArgs e)
         {
             this.cancelled = true;
         }
@@ -161,8 +161,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                             CalendarSyncInfo.HashCodeString = appointmentData[1];
                                             CalendarSync.Add(CalendarSyncInfo);
 
-                                            string CalendarSyncResponse = JsonConvert.SerializeObject(CalendarSync);
-                                            ZaldazoService.Service.UpdateZALDAZOCalendarOnExchange(CalendarSyncResponse);
+                                            string CalendarSyncJson = JsonConvert.SerializeObject(CalendarSync);
+                                            ZaldazoService.Service.UpdateZALDAZOCalendarOnExchange(CalendarSyncJson);
 
                                             UpdateDetailsListbox("Sync completed. (" + strTempAppointmentSubject + ")");
                                         }
@@ -191,8 +191,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                                             CalendarSyncInfo.HashCodeString = appointmentData[1];
                                             CalendarSync.Add(CalendarSyncInfo);
 
-                                            string CalendarSyncResponse = JsonConvert.SerializeObject(CalendarSync);
-                                            ZaldazoService.Service.UpdateZALDAZOCalendarOnExchange(CalendarSyncResponse);
+                                            string CalendarSyncJson = JsonConvert.SerializeObject(CalendarSync);
+                                            ZaldazoService.Service.UpdateZALDAZOCalendarOnExchange(CalendarSyncJson);
 
                                             UpdateDetailsListbox("Appointment updated. (" + strTempAppointmentSubject + ")");
                                         }

@@ -43,7 +43,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 mail_id = mail_entry_id;
 
                 UpdateCloseButton(false);
-                this.Closed += new EventHandler(UserControl4_Closed);
+                this.Closed += new EventHandler(AttachmentParser_Closed);
 
                 if (!string.IsNullOrEmpty(mail_id))
                 {
@@ -94,21 +94,21 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                         if (result)
                         {
                             url = url.Substring(0, url.IndexOf("login")) + "candidate/profile/";
-                            string temp2 = string.Format("{0}", temp.Value);
-                            System.Diagnostics.Process.Start(url + temp2);
+                            string query = string.Format("{0}", temp.Value);
+                            System.Diagnostics.Process.Start(url + query);
                         }
                         else
                         {
                             url = url.Substring(0, url.IndexOf("public")) + "modules/candidates/__candidatesummary.aspx?";
-                            string temp2 = "CandidateID=" + temp.Value;
-                            System.Diagnostics.Process.Start(url + temp2);
+                            string query = "CandidateID=" + temp.Value;
+                            System.Diagnostics.Process.Start(url + query);
                         }
                     }
                 }
             }
         }
 
-        private void UserControl4_Closed(object sender, EventArgs e)
+        private void AttachmentParser_Closed(object sender, EventArgs e)
         {
             this.cancelled = true;
         }
@@ -207,14 +207,14 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                         if (result)
                         {
                             url = url.Substring(0, url.IndexOf("login")) + "candidate/profile/";
-                            string hh = string.Format("{0}", entry);
-                            System.Diagnostics.Process.Start(url + hh);
+                            string query = string.Format("{0}", entry);
+                            System.Diagnostics.Process.Start(url + query);
                         }
                         else
                         {
                             url = url.Substring(0, url.IndexOf("public")) + "modules/candidates/__candidatesummary.aspx?";
-                            string hh = string.Format("CandidateID={0}", entry);
-                            System.Diagnostics.Process.Start(url + hh);
+                            string query = string.Format("CandidateID={0}", entry);
+                            System.Diagnostics.Process.Start(url + query);
                         }
                     }
                     settings.Close();               

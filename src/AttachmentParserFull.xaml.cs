@@ -68,9 +68,9 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
                 app = Globals.ThisAddIn.Application;
                 activeExplorer = app.ActiveExplorer();
-                bool takeover = activeExplorer.IsPaneVisible(Microsoft.Office.Interop.Outlook.OlPane.olPreview);
+                bool isPreviewPaneVisible = activeExplorer.IsPaneVisible(Microsoft.Office.Interop.Outlook.OlPane.olPreview);
                 activeExplorer.ShowPane(Microsoft.Office.Interop.Outlook.OlPane.olPreview, false);
-                activeExplorer.ShowPane(Microsoft.Office.Interop.Outlook.OlPane.olPreview, takeover);
+                activeExplorer.ShowPane(Microsoft.Office.Interop.Outlook.OlPane.olPreview, isPreviewPaneVisible);
 
             Deactivated += AttachmentParserFull_Deactivated;
 
@@ -95,7 +95,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
             UpdateCloseButton(false);
 
-            this.Closed += UserControl4_Closed;
+            this.Closed += AttachmentParserFull_Closed;
 
             cbMarketingSource.DisplayMemberPath = "Key";
             cbMarketingSource.SelectedValuePath = "Value";
@@ -238,8 +238,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 ListBoxData selectedRow = (ListBoxData)e.AddedItems[0];
                 selectedJobID = Convert.ToInt32(selectedRow.Value);
 
-                Task<string[][]> joborder = OutlookController.GetZaldazoJobOrderMatchListsAsync(selectedJobID.ToString());
-                joborder.ContinueWith(next => UpdateJobOrderMatchList(next.Result));
+                Task<string[][]> matchlistasync = OutlookController.GetZaldazoJobOrderMatchListsAsync(selectedJobID.ToString());
+                matchlistasync.ContinueWith(next => UpdateJobOrderMatchList(next.Result));
             }
             else
             {
@@ -380,7 +380,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        private void UserControl4_Closed(object sender, EventArgs e)
+        private void AttachmentParserFull_Closed(object sender, EventArgs e)
         {
             cancelled = true;
         }
@@ -390,8 +390,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         async void ParseAttachments(string mailid)
         {
             // Outlook/Redemption objects
-            RDOSession app = new RDOSession();
-            app.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
+            RDOSession session = new RDOSession();
+            session.MAPIOBJECT = Globals.ThisAddIn.MAPIObject;
 
             RDOMail mail = null;
             RDOAttachments attachments = null;
@@ -403,7 +403,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 // Disable parse button
                 UpdateParseButton(false);
 
-                mail = app.GetMessageFromID(mailid);
+                mail = session.GetMessageFromID(mailid);
 
                 if (mail != null)
                 {
@@ -555,10 +555,10 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     mail = null;
                 }
 
-                if (app != null)
+                if (session != null)
                 {
-                    Marshal.ReleaseComObject(app);
-                    app = null;
+                    Marshal.ReleaseComObject(session);
+                    session = null;
                 }
             }
         }

@@ -56,7 +56,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 activeExplorer.ShowPane(Outlook.OlPane.olPreview, false);
                 activeExplorer.ShowPane(Outlook.OlPane.olPreview, preview_visible);
 
-                Deactivated += AttachmentParserFull_Deactivated;
+                Deactivated += AttachmentParserJob_Deactivated;
 
                 txtClients.GotFocus += txtClients_GotFocus;
                 txtClients.KeyUp += txtClients_KeyUp;
@@ -72,7 +72,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
                 UpdateCloseButton(false);
 
-                Closed += UserControl4_Closed;
+                Closed += AttachmentParserJob_Closed;
 
                 cbEmploymentType.DisplayMemberPath = "Key";
                 cbEmploymentType.SelectedValuePath = "Value";
@@ -135,7 +135,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        private void AttachmentParserFull_Deactivated(object sender, EventArgs e)
+        private void AttachmentParserJob_Deactivated(object sender, EventArgs e)
         {
             Debug.WriteLine("Deactivated");
             currentlyActive = false;
@@ -181,8 +181,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             {
                 foreach (Object i in e.AddedItems)
                 {
-                    Object selected = (Object)i;
-                    ListBoxData selectedItem = (ListBoxData)selected;
+                    ListBoxData selectedItem = (ListBoxData)i;
 
                     selectedContactIDs.Add(selectedItem.Value);
                 }
@@ -192,8 +191,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             {
                 foreach (Object i in e.RemovedItems)
                 {
-                    Object selected = (Object)i;
-                    ListBoxData selectedItem = (ListBoxData)selected;
+                    ListBoxData selectedItem = (ListBoxData)i;
 
                     selectedContactIDs.Remove(selectedItem.Value);
                 }
@@ -250,7 +248,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        delegate void UpdateClientListDelegate(String[][] jobs);
+        delegate void UpdateClientListDelegate(String[][] clients);
         private void UpdateClientList(String[][] clients)
         {
             if (clients is String[][])
@@ -280,7 +278,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        delegate void UpdateClientContactListDelegate(String[][] matchlists);
+        delegate void UpdateClientContactListDelegate(String[][] clientcontactlist);
         private void UpdateClientContactList(String[][] clientcontactlist)
         {
             if (clientcontactlist is String[][])
@@ -310,7 +308,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        void UserControl4_Closed(object sender, EventArgs e)
+        void AttachmentParserJob_Closed(object sender, EventArgs e)
         {
             cancelled = true;
         }

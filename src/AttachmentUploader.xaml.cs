@@ -108,7 +108,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 }
 
                 UpdateCloseButton(false);
-                this.Closed += new EventHandler(UserControl4_Closed);
+                this.Closed += new EventHandler(AttachmentUploader_Closed);
 
                 cbCandidateDocType.DisplayMemberPath = "Key";
                 cbCandidateDocType.SelectedValuePath = "Value";
@@ -517,7 +517,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        private void UserControl4_Closed(object sender, EventArgs e)
+        private void AttachmentUploader_Closed(object sender, EventArgs e)
         {
             this.cancelled = true;
         }

@@ -27,7 +27,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 this.mailItemIds = mailItemIds;
                 this.syncAttachments = syncAttachments;
                 UpdateCloseButton(false);
-                this.Closed += UserControl4_Closed;
+                this.Closed += EmailSync_Closed;
                 Task.Run(() => SyncEmails());
             }
             catch (Exception e)
@@ -57,7 +57,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        private void UserControl4_Closed(object sender, EventArgs e)
+        private void EmailSync_Closed(object sender, EventArgs e)
         {
             this.cancelled = true;
         }

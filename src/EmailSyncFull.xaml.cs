@@ -48,7 +48,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 cancelled = false;
                 this.mailItemIds = mailItemIds;
                 this.syncAttachments = syncAttachments;
-                this.Closed += UserControl4_Closed;
+                this.Closed += EmailSyncFull_Closed;
             }
             catch(System.Exception ex)
             {
@@ -197,7 +197,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        void UserControl4_Closed(object sender, EventArgs e)
+        void EmailSyncFull_Closed(object sender, EventArgs e)
         {
             cancelled = true;
         }

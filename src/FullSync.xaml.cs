@@ -41,7 +41,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
 
             this.closeWindow = false;
             this.cancelTask = false;
-            this.Closing += SetupCustomization_Closing;
+            this.Closing += FullSync_Closing;
 
             this.app = Globals.ThisAddIn.Application;
             this.session = app.Session;
@@ -392,7 +392,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        void SetupCustomization_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        void FullSync_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             if (!this.closeWindow)
             {

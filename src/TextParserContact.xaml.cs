@@ -29,8 +29,8 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         private delegate void UpdateBusyIndicatorDelegate(bool isbusy);
         private delegate void UpdateDetailsListboxDelegate(string text, string value);
         private delegate void UpdateProgressBarDelegate(double total, double current, string lblCurrent, string lblCounter);
-        private delegate void UpdateClientListDelegate(string[][] jobs);
-        private delegate void UpdateClientContactListDelegate(string[][] matchlists);
+        private delegate void UpdateClientListDelegate(string[][] clients);
+        private delegate void UpdateClientContactListDelegate(string[][] clientcontactlist);
 
         private int selectedClientID = 0;
 
@@ -53,7 +53,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 activeExplorer.ShowPane(Microsoft.Office.Interop.Outlook.OlPane.olPreview, false);
                 activeExplorer.ShowPane(Microsoft.Office.Interop.Outlook.OlPane.olPreview, isPreviewPaneVisible);
 
-                Deactivated += new EventHandler(AttachmentParserFull_Deactivated);
+                Deactivated += new EventHandler(TextParserContact_Deactivated);
                 this.txtClients.GotFocus += new System.Windows.RoutedEventHandler(txtClients_GotFocus);
                 this.txtClients.KeyUp += new System.Windows.Input.KeyEventHandler(txtClients_KeyUp);
                 this.lstClients.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(lstClients_SelectionChanged);
@@ -72,7 +72,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 // make sure the close button is enabled
                 UpdateCloseButton(true);
 
-                Closed += new EventHandler(UserControl4_Closed);
+                Closed += new EventHandler(TextParserContact_Closed);
             }
             catch (System.Exception ex) {
                 LogFileEntry log = new LogFileEntry();
@@ -91,7 +91,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
             }
         }
 
-        private void AttachmentParserFull_Deactivated(object sender, EventArgs e)
+        private void TextParserContact_Deactivated(object sender, EventArgs e)
         {
             System.Diagnostics.Debug.WriteLine("Deactivated");
 
@@ -199,7 +199,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         }
 
 
-        private void UserControl4_Closed(object sender, EventArgs e)
+        private void TextParserContact_Closed(object sender, EventArgs e)
         {
             cancelled = true;
         }
@@ -207,7 +207,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         private async void ParseContact(string text)
         {
             try {
-                List<string> clientIds = new List<string>();
+                List<string> contactIds = new List<string>();
 
                 int progressCounter = 0;
                 string lblCurrent = "";
@@ -227,7 +227,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                     string[] parts = result.Split(';');
                     if (parts[0] == "1") {
                         UpdateDetailsListbox(string.Format("Contact Added. ({0}, {1})", parts[1], parts[2]), parts[1]);
-                        clientIds.Add(parts[1]);
+                        contactIds.Add(parts[1]);
                     }
                     else if (parts[0] == "2") {
                         UpdateDetailsListbox(string.Format("Contact Already Exist. ({0}, {1})", parts[1], parts[2]), parts[1]);
@@ -246,7 +246,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
                 UpdateCloseButton(true);
 
                 MSOServiceAccess mso = new MSOServiceAccess();
-                foreach (string id in clientIds) {
+                foreach (string id in contactIds) {
                     string aURL = mso.ApplicationURL.ToLower();
                     bool containsnui = (aURL.IndexOf("nui", StringComparison.OrdinalIgnoreCase) >= 0);
 
