@@ -10,7 +10,7 @@ using Xunit;
 namespace Rentarel.ZALDAZO.OutlookAddin.Tests
 {
     /// <summary>
-    /// The attachment and text jobs (J9-J13): the files go the way the ribbon hands them to the windows (copies in a
+    /// The attachment and text jobs: the files go the way the ribbon hands them to the windows (copies in a
     /// temporary mail in Deleted Items, read back through Redemption), through the calls the windows make.
     /// </summary>
     [Collection("AddIn")]

@@ -48,7 +48,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Equal(6, back.NumberOfOccurrences);
         }
 
-        // J6: the ApointmentSync window's call for the selected appointment
+        // The ApointmentSync window's call for the selected appointment
         [Fact]
         public void SelectedRecurringAppointmentIsAddedTaggedAndUpdated()
         {
@@ -79,7 +79,6 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Equal(stored.MasterHashCodeString, updated[1]);
         }
 
-        // BG7
         [Fact]
         public void NewAppointmentsPushOnlyTheUntaggedOnes()
         {
@@ -97,7 +96,6 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Equal(lunch.LastModificationTime.Value.ToUniversalTime(), DateTime.Parse(added.OutlookLastModificationDate).ToUniversalTime());
         }
 
-        // BG8
         [Fact]
         public void UpdatedAppointmentsPushChangesAndDeleteThoseInDeletedItems()
         {
@@ -119,7 +117,6 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Null(removed.GetUserProperty("ZALDAZOScheduleID"));
         }
 
-        // BG6
         [Fact]
         public void PullCreatesUpdatesAndDeletesRentarelSchedules()
         {
@@ -142,7 +139,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.True(host.Service.Data.Schedules[0].Deleted);
         }
 
-        // BG6 and BG5 on a recurring schedule that ends by a date (a date without a time of day): added, then changed
+        // Pulled, and as a meeting request to send, on a recurring schedule that ends by a date (a date without a time of day): added, then changed
         [Theory]
         [InlineData(1, false)]
         [InlineData(2, true)]
@@ -163,7 +160,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Equal(schedule.EndTime.TimeOfDay, Scheduled(mailbox, scheduleId).Recurrence.EndTime.TimeOfDay);
         }
 
-        // BG6 and BG5 on a recurring schedule made single in Rentarel
+        // Pulled, and as a meeting request to send, on a recurring schedule made single in Rentarel
         [Theory]
         [InlineData(1, false)]
         [InlineData(2, true)]
@@ -179,7 +176,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Null(Scheduled(mailbox, scheduleId).Recurrence);
         }
 
-        // BG6 on a change made on both sides
+        // Pulled, on a change made on both sides
         [Theory]
         [InlineData(MSOServiceAccess.ConflictResolutionMode.DontSync, "Outlook room", "Rentarel room")]
         [InlineData(MSOServiceAccess.ConflictResolutionMode.PriortizeOutlook, "Outlook room", "Outlook room")]
@@ -204,7 +201,6 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Equal(inRentarel, host.Service.Data.Schedules[0].Location);
         }
 
-        // BG5
         [Fact]
         public void MeetingRequestFromRentarelIsCreatedSentAndAcknowledged()
         {
@@ -285,7 +281,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             return new RecurrencePattern { Recurrence = true, DailyRecurrence = true, IntervalDays = 1, EndByDate = endByDate, NoEndDate = !endByDate };
         }
 
-        // Rentarel's schedules into the calendar: pulled (BG6) or as meeting requests to send (BG5)
+        // Rentarel's schedules into the calendar: pulled or as meeting requests to send
         private static void Pull(bool meetingRequests)
         {
             if (meetingRequests)

@@ -64,7 +64,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Equal("0", OutlookController.RDOGetEmailsFromZALDAZOToSendViaOutlook());
 
             Assert.True(host.Service.Data.EmailsToSend.Single().Acknowledged);
-            Assert.Empty(mailbox.GetDefaultFolder(4).GetItems());
+            Assert.Empty(mailbox.GetDefaultFolder((int)Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderOutbox).GetItems());
             MailItemData sent = mailbox.SentItems.GetItems().Single();
             Assert.Equal("Interview confirmation", sent.Subject);
             Assert.Equal(new[] { "jane.candidate@example.com:1", "carol@acme.example:2" }, sent.GetRecipients().Select(r => r.Address + ":" + r.Type));
@@ -89,7 +89,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Assert.Equal(new[] { true, false }, host.Service.Data.SentEmails.Select(m => m.Acknowledged));
             Assert.Equal(new[] { true, false }, host.Service.Data.EmailsToSend.Select(m => m.Acknowledged));
             Assert.Equal(new[] { "Your application", "Interview confirmation" }, mailbox.SentItems.GetItems().Select(m => m.Subject));
-            Assert.Empty(mailbox.GetDefaultFolder(4).GetItems());
+            Assert.Empty(mailbox.GetDefaultFolder((int)Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderOutbox).GetItems());
         }
     }
 }

@@ -197,12 +197,6 @@ namespace Rentarel.ZALDAZO.MSOutlookServiceStub
             }
         }
 
-        /// <summary>The hash the service answers as HashCodeString for the schedule's current content.</summary>
-        public string HashOf(Schedule s)
-        {
-            lock (sync) return ScheduleHash(s, OwnerEmail(s.UserID));
-        }
-
         public static int FreePort()
         {
             var t = new TcpListener(IPAddress.Loopback, 0);

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
+using Microsoft.Office.Interop.Outlook;
 using Newtonsoft.Json;
 
 namespace OutlookStandIn
@@ -205,10 +206,10 @@ namespace OutlookStandIn
         public List<MailFolder> AllFolders() { lock (Sync) return folderIndex.Values.ToList(); }
         public List<MailItemData> AllItems() { lock (Sync) return itemIndex.Values.ToList(); }
 
-        [JsonIgnore] public MailFolder Inbox => GetDefaultFolder(6);
-        [JsonIgnore] public MailFolder SentItems => GetDefaultFolder(5);
-        [JsonIgnore] public MailFolder DeletedItems => GetDefaultFolder(3);
-        [JsonIgnore] public MailFolder Calendar => GetDefaultFolder(9);
+        [JsonIgnore] public MailFolder Inbox => GetDefaultFolder((int)OlDefaultFolders.olFolderInbox);
+        [JsonIgnore] public MailFolder SentItems => GetDefaultFolder((int)OlDefaultFolders.olFolderSentMail);
+        [JsonIgnore] public MailFolder DeletedItems => GetDefaultFolder((int)OlDefaultFolders.olFolderDeletedItems);
+        [JsonIgnore] public MailFolder Calendar => GetDefaultFolder((int)OlDefaultFolders.olFolderCalendar);
 
         /// <summary>The owner's address entry (also the ReceivedByEntryID of received mail).</summary>
         [JsonIgnore] public AddressData Owner => new AddressData { Name = OwnerName, Address = OwnerAddress, AddressType = "SMTP" };
@@ -484,8 +485,7 @@ namespace OutlookStandIn
                 {
                     case 5:
                         if (v is DateTime d) return d.Kind == DateTimeKind.Utc ? d.ToLocalTime() : d;
-                        var p = DateTime.Parse(Convert.ToString(v, inv), inv, DateTimeStyles.AssumeLocal | DateTimeStyles.AllowWhiteSpaces);
-                        return p;
+                        return DateTime.Parse(Convert.ToString(v, inv), inv, DateTimeStyles.AssumeLocal | DateTimeStyles.AllowWhiteSpaces);
                     case 6:
                         if (v is string s) return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase) || s.Equals("yes", StringComparison.OrdinalIgnoreCase);
                         return Convert.ToBoolean(v, inv);
