@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Office = Microsoft.Office.Core;
 using Rentarel.ZALDAZO.OutlookAddin;
-using Microsoft.Office.Interop.Outlook;
 
 namespace Rentarel.ZALDAZO.OutlookAddin
 {
