@@ -10,6 +10,7 @@ namespace Rentarel.ZALDAZO.OutlookAddin
         private static string FILE_NAME = "OutlookErrorLog.txt";
         private static string FOLDER_NAME = "Rentarel.ZALDAZO.OutlookAddin";
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void WriteToLogFile(LogFileEntry lfe)
         {
             Debug.WriteLine("Writing to log file...");

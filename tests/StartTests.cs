@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using OutlookStandIn;
 using Xunit;
 
@@ -48,6 +49,16 @@ namespace Rentarel.ZALDAZO.OutlookAddin.Tests
             Mailbox started = Start();
             Assert.False(host.Service.Data.EmailsToSend.Single().Acknowledged);
             Assert.Empty(started.SentItems.GetItems());
+        }
+
+        [Fact]
+        public void BackgroundJobsThatFailAtOnceAllReachTheErrorLog()
+        {
+            // the start's jobs run side by side, and each writes its failure to the one log file
+            string note = Guid.NewGuid().ToString("N");
+            Parallel.For(0, 50, i => new LogFileEntry { Date = DateTime.Now, ExceptionName = "IOException", CustomMessage = note }.WriteToLogFile());
+            string log = File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Rentarel.ZALDAZO.OutlookAddin\\OutlookErrorLog.txt"));
+            Assert.Equal(50, log.Split(new[] { note }, StringSplitOptions.None).Length - 1);
         }
 
         private static void SetInboundAutosync(bool enabled)
